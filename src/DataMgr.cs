@@ -139,7 +139,7 @@ public class DataMgr : MonoBehaviour
     /// <summary>
     /// 玩家的金币
     /// </summary>
-    private int PlayerGolde = 600;//注 尽量不要修改这个数值
+    private ulong PlayerGolde = 600;//注 尽量不要修改这个数值
 
     /// <summary>
     /// 最后登录时间
@@ -375,7 +375,7 @@ public class DataMgr : MonoBehaviour
             }
             if (PlayerPrefs.HasKey("PlayerGolde"))
             {
-                PlayerGolde = int.Parse(PlayerPrefs.GetString("PlayerGolde"));
+                PlayerGolde = ulong.Parse(PlayerPrefs.GetString("PlayerGolde"));
             }
             if (PlayerPrefs.HasKey("HouseLevel"))
             {
@@ -448,9 +448,8 @@ public class DataMgr : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("PlayerGolde"))
         {
-            // Gold is stored as a string and parsed as an int. A saved value above int.MaxValue
-            // throws here, even though the value in the save data is a ulong.
-            PlayerGolde = int.Parse(PlayerPrefs.GetString("PlayerGolde"));
+            // Gold is stored as a string and parsed as a ulong, the type of the value in the save data.
+            PlayerGolde = ulong.Parse(PlayerPrefs.GetString("PlayerGolde"));
         }
 
         if (PlayerPrefs.HasKey("LastLoginTime"))
@@ -627,6 +626,40 @@ public class DataMgr : MonoBehaviour
         // through the checks below unchanged.
         int TempOfflineTime = DifTime.Days * 24 * 60 * 60 + DifTime.Hours * 60 * 60 + DifTime.Minutes * 60 + DifTime.Seconds;
 
+        SetOffNetTime(TempOfflineTime);
+
+        // A new day counts when the month or the day differs. A gap of exactly one year on the
+        // same date is not counted.
+        if (CurTime.Month != LastTime.Month)
+        {
+            _AddPlayerData.PlayDay += 1;
+            _PlayerData.IsTodayShowShare = 0;
+        }
+        else if (CurTime.Day != LastTime.Day)
+        {
+            _AddPlayerData.PlayDay += 1;
+            _PlayerData.IsTodayShowShare = 0;
+        }
+
+        // The strings must be parsed into the static lists and arrays before SavePlayerData runs,
+        // because the save rebuilds every string from those lists and arrays. Saving first would
+        // write empty values.
+        ChangePlayerStringToList();
+        // The save also stamps LastLoginTime with the current time, so the next launch measures
+        // from this load.
+        SavePlayerData();
+        IsPlayerDataReady = true;
+        Debug.Log("读取玩家数据完毕");
+
+        yield return null;
+    }
+
+    /// <summary>
+    /// Caps an absence of the given seconds by the offline rules, keeps it in PlayerOffNetTime and adds it to the
+    /// experience. Used at load and when the game comes back from a pause.
+    /// </summary>
+    public void SetOffNetTime(int TempOfflineTime)
+    {
         // Absences under 3 minutes are not clamped and are used as they are.
         if (TempOfflineTime >= 3 * 60)
         {
@@ -664,31 +697,6 @@ public class DataMgr : MonoBehaviour
         {
             _PlayerData.PlayerExp = 0;
         }
-
-        // A new day counts when the month or the day differs. A gap of exactly one year on the
-        // same date is not counted.
-        if (CurTime.Month != LastTime.Month)
-        {
-            _AddPlayerData.PlayDay += 1;
-            _PlayerData.IsTodayShowShare = 0;
-        }
-        else if (CurTime.Day != LastTime.Day)
-        {
-            _AddPlayerData.PlayDay += 1;
-            _PlayerData.IsTodayShowShare = 0;
-        }
-
-        // The strings must be parsed into the static lists and arrays before SavePlayerData runs,
-        // because the save rebuilds every string from those lists and arrays. Saving first would
-        // write empty values.
-        ChangePlayerStringToList();
-        // The save also stamps LastLoginTime with the current time, so the next launch measures
-        // from this load.
-        SavePlayerData();
-        IsPlayerDataReady = true;
-        Debug.Log("读取玩家数据完毕");
-
-        yield return null;
     }
 
     /// <summary>
@@ -868,11 +876,10 @@ public class DataMgr : MonoBehaviour
     /// <param name="playerGold">玩家金币</param>
     /// <param name="lastLoginTime">最后一次登录时间</param>
     /// <param name="houseLevel">房间等级</param>
-    public void InitPlayerData(int playerLevel, float playerExp, int playerGold, string lastLoginTime, int houseLevel, string carTimeLevel, string carSpeedLevel, string carRandomLevel, string carRewardLevel, string popRandomLevel, string popReawdLevel, string offlineLevel, int leftBtnGuidState, int guidState, int isShare, int isTodayShowShare, string pointRate, int playerDemond, int freePointCount, string haveFoodList, string haveCarId, string clickFoodID, string clickCarID, int isFirstGetDemand, int playerHandGuid, string houseOffilneGoldArray, int _playerHaveOfflineTime, string _playerBuffList, int playerFoodLevel, string _ExtraEarning, string _ExtraFame, string _ExtraCD, string _ExtraSpeed, string _OfflineStar, int _SBVersion)
+    public void InitPlayerData(int playerLevel, float playerExp, ulong playerGold, string lastLoginTime, int houseLevel, string carTimeLevel, string carSpeedLevel, string carRandomLevel, string carRewardLevel, string popRandomLevel, string popReawdLevel, string offlineLevel, int leftBtnGuidState, int guidState, int isShare, int isTodayShowShare, string pointRate, int playerDemond, int freePointCount, string haveFoodList, string haveCarId, string clickFoodID, string clickCarID, int isFirstGetDemand, int playerHandGuid, string houseOffilneGoldArray, int _playerHaveOfflineTime, string _playerBuffList, int playerFoodLevel, string _ExtraEarning, string _ExtraFame, string _ExtraCD, string _ExtraSpeed, string _OfflineStar, int _SBVersion)
     {
         _PlayerData.PlayerLevel = playerLevel;
         _PlayerData.PlayerExp = playerExp;
-        // Negative gold wraps around to a very large ulong in this cast.
         _PlayerData.PlayerGolde = (ulong)playerGold;
         _PlayerData.LastLoginTime = lastLoginTime;
         _PlayerData.HouseLevel = houseLevel;

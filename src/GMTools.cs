@@ -80,7 +80,6 @@ public class GMTools : MonoBehaviour {
         // House level is capped at 100.
         if (GameManager._DataMgr._PlayerData.HouseLevel<100)
         {
-            GameManager._DataMgr._PlayerData.HouseLevel += 1;
             UI_MainView.Instance.OnHouseLevelUpClick();
         }
     }

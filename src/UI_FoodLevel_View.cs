@@ -198,7 +198,7 @@ public class UI_FoodLevel_View : UIBase
             ResearchBtn.interactable = false;
             ResearchImage.overrideSprite = BlackBG;
         }
-        else if ((int)GameManager._DataMgr._PlayerData.PlayerGolde < resheCost)
+        else if ((long)GameManager._DataMgr._PlayerData.PlayerGolde < resheCost)
         {
             ResearchText.text = resheCost.ToString();
             ResearchBtn.interactable = false;
