@@ -30,3 +30,108 @@ public class CarTests
         Boot.NoErrors();
     }
 }
+
+public class CarTapTests
+{
+    [Fact]
+    public void TappingAHouseHalvesTheWaitAndBouncesItsParts()
+    {
+        Boot.Game(5, 600);
+        Boot.RunUntil(() => SpawnMgr.AllCarList.Any(c => c.IsStarCD && c.QueueTimer > 1.5f), 40);
+        Car car = SpawnMgr.AllCarList.First(c => c.IsStarCD && c.QueueTimer > 1.5f);
+        Transform part = GameManager._HouseMgr.HouseTrans[0].transform.GetChild(0);
+        float y = part.position.y;
+        Input.SetTouches(new Touch { position = GameManager._CarmerMgr.MainCamera.WorldToScreenPoint(part.position + new Vector3(1.5f, 2.2f, 0)), phase = TouchPhase.Began });
+        float before = car.QueueTimer;
+        Engine.Step();
+        Input.SetTouches();
+        Engine.Step();
+        Assert.InRange(car.QueueTimer, before / 2 - 0.15f, before / 2);
+        Engine.Run(0.1f);
+        Assert.True(part.position.y > y);
+        Engine.Run(1);
+        Assert.InRange(part.position.y, y - 0.01f, y + 0.01f);
+        Boot.NoErrors();
+    }
+
+    [Fact]
+    public void ABuffOnTheLastHouseOpensItsPanelWhenTheHouseIsTapped()
+    {
+        Boot.Game(1, 600);
+        GameManager._HouseMgr.SetBuffActive(Buff.Fame, 0);
+        Boot.TapHouse(0);
+        Assert.True(Boot.Showing(UiId.BuffDrop_View));
+        Assert.Equal("Cleaner", Boot.Panel<UI_BuffDrop_View>(UiId.BuffDrop_View).TitleText.text);
+        Assert.Equal(Buff.Null, GameManager._HouseMgr.HouseTrans[0]._BuffState);
+    }
+
+    static Car Find(CarType type)
+    {
+        return SpawnMgr.AllCarList.FirstOrDefault(c => c && c.gameObject.activeSelf && c._CarType == type && c.transform.position.x < 3f && c.transform.position.x > -3f);
+    }
+
+    [Fact]
+    public void TappingTheGoldCarGivesSixtySecondsOfTripleEarnings()
+    {
+        Boot.Game(1, 600);
+        Boot.RunUntil(() => Find(CarType.Gold) != null, 90);
+        Boot.TapWorld(Find(CarType.Gold).transform.position + new Vector3(0, 0.4f, 0));
+        Assert.True(Boot.Showing(UiId.Gold_car_Dialog));
+        UI_Gold_Car_Dialog dialog = Boot.Panel<UI_Gold_Car_Dialog>(UiId.Gold_car_Dialog);
+        Assert.Equal("60 seconds", dialog.DesText.text);
+        Assert.Empty(SpawnMgr.GoldCarList);
+        Boot.Click(dialog.CollectButton);
+        Engine.Run(1);
+        Assert.False(Boot.Showing(UiId.Gold_car_Dialog));
+        Assert.True(SpawnMgr.IsGoldCarClick);
+        Assert.Equal(3f, UI_MainView.Instance.GetPointRate());
+        Engine.Run(60);
+        Assert.False(SpawnMgr.IsGoldCarClick);
+        Assert.Equal(1f, UI_MainView.Instance.GetPointRate());
+        Boot.NoErrors();
+    }
+
+    [Fact]
+    public void TheGoldCarDoubledByAnAdLastsThreeMinutesAndNeedsTheNetwork()
+    {
+        Boot.Game(1, 600);
+        Boot.RunUntil(() => Find(CarType.Gold) != null, 90);
+        Boot.TapWorld(Find(CarType.Gold).transform.position + new Vector3(0, 0.4f, 0));
+        UI_Gold_Car_Dialog dialog = Boot.Panel<UI_Gold_Car_Dialog>(UiId.Gold_car_Dialog);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Boot.Click(dialog.DoubleButton);
+        Assert.True(Boot.Showing(UiId.NetWarning_Dialog));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Boot.Click(dialog.DoubleButton);
+        Engine.Run(1);
+        Assert.Equal("180 seconds", dialog.DesText.text);
+        Assert.InRange(SpawnMgr.GoldCarContinusTimes, 178f, 180f);
+        Boot.NoErrors();
+    }
+
+    [Fact]
+    public void TappingAnUnownedSpecialCarUnlocksItAndItsLaterVisitsPayItsBonus()
+    {
+        Boot.Game(1, 600);
+        Boot.RunUntil(() => Find(CarType.Spec_NotHave) != null, 600);
+        Car car = Find(CarType.Spec_NotHave);
+        Assert.True(car.transform.GetChild(2).gameObject.activeSelf);
+        Boot.TapWorld(car.transform.position + new Vector3(0, 0.4f, 0));
+        Assert.Equal(CarType.Spec_Have, car._CarType);
+        Assert.Contains(car.LoadPrefabID, DataMgr.PlayerHaveCarList);
+        Assert.True(Boot.Showing(UiId.Car_View));
+        UI_Car_View view = Boot.Panel<UI_Car_View>(UiId.Car_View);
+        Assert.Equal("GET NEW CAR", view.NewText.text);
+        view.OnCloseClick();
+        Engine.Run(0.1f);
+        Assert.Contains(Boot.Children(UI_MainView.Instance.transform), t => t.name.StartsWith("CarImage"));
+        Engine.Run(1);
+        Assert.False(Boot.Showing(UiId.Car_View));
+
+        int bonus = (int)GameManager._DataMgr.GetCarDataByID(car.LoadPrefabID).addgold;
+        Boot.RunUntil(() => SpawnMgr.AllCarList.Any(c => c._CarType == CarType.Spec_Have && c.IsStarCD && !c.IsPopUp), 900);
+        Car visit = SpawnMgr.AllCarList.First(c => c._CarType == CarType.Spec_Have && c.IsStarCD && !c.IsPopUp);
+        Assert.Equal(10 + bonus, visit.CarCash);
+        Boot.NoErrors();
+    }
+}
