@@ -64,6 +64,7 @@ public static class Boot
         SpawnMgr.GoldCarContinusTimes = 0;
         Application.persistentDataPath = save;
         Engine.Reset();
+        UnityEngine.Random.InitState(7);
         Program.RegisterMain();
         SceneManager.LoadScene("Main");
         RunUntil(() => GameManager._HouseMgr.IsSetUpHouseFinish, 5);

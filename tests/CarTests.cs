@@ -43,10 +43,13 @@ public class CarTapTests
         float y = part.position.y;
         Input.SetTouches(new Touch { position = GameManager._CarmerMgr.MainCamera.WorldToScreenPoint(part.position + new Vector3(1.5f, 2.2f, 0)), phase = TouchPhase.Began });
         float before = car.QueueTimer;
+        SpawnCar spawn = GameManager._HouseMgr.HouseTrans[0];
+        Car mover = spawn.CarLeftQueueList.Concat(spawn.CarRightQueueList).FirstOrDefault(c => !c.IsStarCD && !c.IsConneted);
         Engine.Step();
         Input.SetTouches();
         Engine.Step();
         Assert.InRange(car.QueueTimer, before / 2 - 0.15f, before / 2);
+        Assert.True(mover == null || Mathf.Approximately(mover.CarSpeed * 1.4f, mover._SplineMove.speed));
         Engine.Run(0.1f);
         Assert.True(part.position.y > y);
         Engine.Run(1);

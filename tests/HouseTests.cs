@@ -174,4 +174,22 @@ public class HouseTests
         Assert.Equal(gold + 100ul, Boot.Player.PlayerGolde);
         Boot.NoErrors();
     }
+
+    [Fact]
+    public void TimedBuffsChangeOnlyTheirHouseByRate()
+    {
+        Boot.Game(12, 600);
+        float earning = GameData.GetTotalEarning(0), fame = GameData.GetTotalFame(0), cd = GameData.GetTotalCD(0), speed = GameData.GetTotalTraffice(0);
+        float other = GameData.GetTotalEarning(1);
+        foreach (Buff buff in new[] { Buff.Earning, Buff.Fame, Buff.CD, Buff.Speed })
+        {
+            DataMgr.BuffList.Add(new BuffState { _Buff = buff, HouseIndex = 0, BuffCurTimer = 60 });
+        }
+        Assert.Equal(earning * 1.2f, GameData.GetTotalEarning(0), 3);
+        Assert.Equal(fame * 1.2f, GameData.GetTotalFame(0), 3);
+        Assert.Equal(cd * 0.8f, GameData.GetTotalCD(0), 3);
+        Assert.Equal(speed * 1.2f, GameData.GetTotalTraffice(0), 3);
+        Assert.Equal(other, GameData.GetTotalEarning(1));
+        Boot.NoErrors();
+    }
 }
