@@ -200,6 +200,9 @@ public class PanelTests
         Assert.Equal(("REQ.LV4", false), (view.ResearchText.text, view.ResearchBtn.interactable));
         view = OpenDish(4, 0, new PlayerFoodSaveData(1, 5, 1));
         Assert.Equal(("100", false), (view.ResearchText.text, view.ResearchBtn.interactable));
+        // Gold above int.MaxValue still pays for research.
+        view = OpenDish(4, 3000000000, new PlayerFoodSaveData(1, 5, 1));
+        Assert.True(view.ResearchBtn.interactable);
         Boot.NoErrors();
     }
 
