@@ -11,7 +11,7 @@ public class CarTests
     }
 
     [Fact]
-    public void CarsDriveInPayAtTheCashPointAndLeave()
+    public void CarsQueuePayAtTheCashPointAndLeave()
     {
         Boot.Game(1, 600);
         Boot.RunUntil(() => WaitingCar() != null, 30);
