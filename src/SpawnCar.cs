@@ -70,7 +70,8 @@ public class SpawnCar : MonoBehaviour
         UpdateLine(CarLeftQueueList);
         UpdateLine(CarRightQueueList);
 
-        if (!IsExiseGoldCar && IsCallGoldCar())
+        // The gold car takes the left lane, so it too waits for room in the line.
+        if (!IsExiseGoldCar && CarLeftQueueList.Count < SpawnMgr.MaxLine && IsCallGoldCar())
         {
             SpawnGoldCar();
         }

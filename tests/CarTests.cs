@@ -29,7 +29,21 @@ public class CarTests
         Assert.DoesNotContain(car, SpawnMgr.AllCarList);
         Boot.NoErrors();
     }
+    [Fact]
+    public void ALongWaitQueuesCarsBehindEachOtherUpToSixALane()
+    {
+        Boot.Game(1, 600);
+        DataMgr.CDExtraArray[0] = -100;
+        Engine.Run(90);
+        SpawnCar spawn = GameManager._HouseMgr.HouseTrans[0];
+        Assert.Equal(SpawnMgr.MaxLine, spawn.CarLeftQueueList.Count);
+        float[] x = spawn.CarLeftQueueList.Select(c => c.transform.position.x).OrderBy(v => v).ToArray();
+        for (int i = 1; i < x.Length; i++) Assert.True(x[i] - x[i - 1] > 0.5f, "cars overlap at " + x[i]);
+        Assert.Single(spawn.CarLeftQueueList, c => c.IsStarCD);
+        Boot.NoErrors();
+    }
 }
+
 
 public class CarTapTests
 {
