@@ -92,8 +92,6 @@ public class GameManager : MonoBehaviour
         UI_MainView.Instance.UpdateTimeLevel();
         UI_MainView.Instance.UpdateGlodeText(0);
         UI_MainView.Instance.UpdateHouseName(_HouseMgr.StayHouseIndex, false);
-        UI_MainView.Instance.ResetBuffTimer();
-        UI_MainView.Instance.InvokSuperStar(false);
         UI_MainView.Instance.CheckIsShowLuckBtn();
 
         ResumeGuid();
