@@ -70,8 +70,8 @@ public class SpawnCar : MonoBehaviour
         UpdateLine(CarLeftQueueList);
         UpdateLine(CarRightQueueList);
 
-        // The gold car takes the left lane, so it too waits for room in the line.
-        if (!IsExiseGoldCar && CarLeftQueueList.Count < SpawnMgr.MaxLine && IsCallGoldCar())
+        // The countdown runs every frame; the gold car takes the left lane, so only its spawn waits for room in the line.
+        if (!IsExiseGoldCar && IsCallGoldCar() && CarLeftQueueList.Count < SpawnMgr.MaxLine)
         {
             SpawnGoldCar();
         }
@@ -120,7 +120,8 @@ public class SpawnCar : MonoBehaviour
 
     /// <summary>
     /// The tutorial asks for the first house's gold car; after the tutorial's gold car step the house in view
-    /// gets one every GoldCarCD seconds while no gold car bonus is running.
+    /// gets one every GoldCarCD seconds while no gold car bonus is running; a call that is due stays due until
+    /// SpawnGoldCar restarts the countdown.
     /// </summary>
     bool IsCallGoldCar()
     {
@@ -131,16 +132,14 @@ public class SpawnCar : MonoBehaviour
         if (HouseIndex != GameManager._HouseMgr.StayHouseIndex || SpawnMgr.GoldCarContinusTimes > 0)
             return false;
         GoldCarTimer -= Time.deltaTime;
-        if (GoldCarTimer > 0)
-            return false;
-        GoldCarTimer = GoldCarCD;
-        return true;
+        return GoldCarTimer <= 0;
     }
 
     void SpawnGoldCar()
     {
         bool IsGuidCar = Guid.Instane && Guid.Instane.IsGenGoldCarNow;
         IsGenGoldCar = false;
+        GoldCarTimer = GoldCarCD;
         Car car = SpawnMgr._SpawnPool.Spawn(SpawnMgr.GoldCarPrefab).GetComponent<Car>();
         car._CarType = CarType.Gold;
         car.IsPopUp = false;

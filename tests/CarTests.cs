@@ -109,6 +109,23 @@ public class CarTapTests
     }
 
     [Fact]
+    public void ABusyHouseWhoseLaneIsOftenFullStillGetsItsGoldCar()
+    {
+        Boot.Game(15, 600);
+        DataMgr.HouseCarRandomLevel[1] = 5;
+        SpawnCar spawn = GameManager._HouseMgr.HouseTrans[1];
+        int full = 0;
+        for (float t = 0; t < 75 && SpawnMgr.GoldCarList.Count == 0; t += Engine.DeltaTime)
+        {
+            Engine.Step();
+            if (spawn.CarLeftQueueList.Count == SpawnMgr.MaxLine) full++;
+        }
+        Assert.True(full > 300, "the lane was full in " + full + " frames");
+        Assert.Equal(1, Assert.Single(SpawnMgr.GoldCarList).HouseIndex);
+        Boot.NoErrors();
+    }
+
+    [Fact]
     public void TheGoldCarDoubledByAnAdLastsThreeMinutesAndNeedsTheNetwork()
     {
         Boot.Game(1, 600);
