@@ -69,9 +69,9 @@ public class UI_MainView : MonoBehaviour
     public int StayHouse;
     public bool IsTimeLevelMax;
     /// <summary>
-    /// Sum of the running wheel bonuses, each stored as its multiplier minus 1.
+    /// The wheel's multiplier in force: 1 plus the running wheel bonuses, each stored as its multiplier minus 1.
     /// </summary>
-    public float LucklyTotalRate;
+    public float LucklyTotalRate = 1f;
 
     /// <summary>
     /// Exp of the current level; it grows one per second of play.
@@ -451,12 +451,12 @@ public class UI_MainView : MonoBehaviour
     #region Earning bonuses
 
     /// <summary>
-    /// Multiplier on every car payout: 1 plus the wheel bonuses plus the gold car's rate while it
+    /// Multiplier on every car payout: the wheel's multiplier plus the gold car's rate while it
     /// runs.
     /// </summary>
     public float GetPointRate()
     {
-        float rate = 1f + LucklyTotalRate;
+        float rate = LucklyTotalRate;
         if (SpawnMgr.GoldCarContinusTimes > 0)
         {
             rate += GoldCarRate;

@@ -214,23 +214,23 @@ public class PanelTests
         Boot.Click(Boot.Button(wheel, "AD_State_Btn_01"));
         Engine.Run(0.1f);
         Assert.Equal((3, "(3/3)"), (P.FreePointCount, wheel.FreeAmountText.text));
+        Assert.Equal("Earningx1.00", wheel.RateText.text);
+        // Seed 7 lands on slot 7, earnings x3; seed 2 on slot 4, a third of the house upgrade cost.
         Random.InitState(7);
         Boot.Click(Boot.Button(wheel, "AD_State_Btn_02"));
         Assert.Equal(2, P.FreePointCount);
         Engine.Run(4.9f);
-        Assert.False(Main.LucklyTotalRate > 0 || Boot.Showing(UiId.UI_AnimaView));
+        Assert.False(Main.LucklyTotalRate > 1 || Boot.Showing(UiId.UI_AnimaView));
         Engine.Run(0.2f);
-        int cost = GameData.GetHouseUpgradeMoney_Basic(3);
-        if (Main.LucklyTotalRate > 0)
-        {
-            Assert.InRange(GParma.Instance.LucklyRateList.Single().LeftTimer, 7199f, 7200f);
-            Assert.Equal(string.Format("x{0:0.##}", 1 + Main.LucklyTotalRate), Main.RateText.text);
-        }
-        else
-        {
-            Assert.Contains(Anim().MoneyText.text, new[] { 2, 3, 4, 5 }.Select(k => "+" + cost / k));
-        }
-        Assert.Equal(2, PlayerPrefs.GetInt("FreePointCount"));
+        Assert.InRange(GParma.Instance.LucklyRateList.Single().LeftTimer, 7199f, 7200f);
+        Engine.Run(1);
+        Assert.Equal((3f, "x3", "Earning x 3.00"), (Main.LucklyTotalRate, Main.RateText.text, wheel.RateText.text));
+        Assert.Equal(3f, Main.GetPointRate());
+        Random.InitState(2);
+        Boot.Click(Boot.Button(wheel, "AD_State_Btn_02"));
+        Engine.Run(5.1f);
+        Assert.Equal("+" + GameData.GetHouseUpgradeMoney_Basic(3) / 3, Anim().MoneyText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("FreePointCount"));
         Boot.NoErrors();
     }
 
