@@ -536,12 +536,13 @@ public class UI_MainView : MonoBehaviour
     }
 
     /// <summary>
-    /// While the last house has no buff marker, counts down and then puts a random buff on it.
+    /// While the last house has no buff marker and no buff panel is open, counts down and then puts a
+    /// random buff on it.
     /// </summary>
     private void UpdateBuffDrop()
     {
         int last = GameManager._HouseMgr.LastHouseIndex;
-        if (GameManager._HouseMgr.HouseTrans[last]._BuffState != Buff.Null)
+        if (GameManager._HouseMgr.HouseTrans[last]._BuffState != Buff.Null || GameManager._UiPanelManager.IsShowUI(UiId.BuffDrop_View))
             return;
 
         BuffDropTimer -= Time.deltaTime;

@@ -26,13 +26,22 @@ public class UiPanelManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Whether the panel exists and is showing.
+    /// </summary>
+    public bool IsShowUI(UiId id)
+    {
+        UIBase panel;
+        return _PanelDic.TryGetValue(id, out panel) && panel.gameObject.activeSelf;
+    }
+
+    /// <summary>
     /// Hides the panel if it exists and is showing; otherwise does nothing.
     /// </summary>
     public void HideUI(UiId id, string value = null)
     {
-        UIBase panel;
-        if (_PanelDic.TryGetValue(id, out panel) && panel.gameObject.activeSelf)
+        if (IsShowUI(id))
         {
+            UIBase panel = _PanelDic[id];
             panel.OnHide();
             panel.gameObject.SetActive(false);
         }

@@ -143,6 +143,21 @@ public class HouseTests
     }
 
     [Fact]
+    public void NoBuffDropsWhileTheBuffPanelIsOpenSoTheNextOneShowsItsMarker()
+    {
+        Boot.Game(1, 600);
+        Engine.Run(GParma.Instance.BuffCDTimer + 1);
+        Boot.TapHouse(0);
+        Engine.Run(GParma.Instance.BuffCDTimer + 1);
+        Assert.Equal(Buff.Null, GameManager._HouseMgr.HouseTrans[0]._BuffState);
+        Boot.Panel<UI_BuffDrop_View>(UiId.BuffDrop_View).OnHireClick();
+        Engine.Run(GParma.Instance.BuffCDTimer + 1);
+        Assert.NotEqual(Buff.Null, GameManager._HouseMgr.HouseTrans[0]._BuffState);
+        Assert.True(GameManager._HouseMgr.BuffNoticeGoArray[0].activeSelf);
+        Boot.NoErrors();
+    }
+
+    [Fact]
     public void ProfitOfACompleteHouseIsCollectedOnceAndItsBackgroundLocksBriefly()
     {
         Boot.Game(10, 600);
