@@ -73,8 +73,10 @@ public class UI_SuperStar_Dialog : UIBase
     {
         if (IsClick)
             return;
-        IsClick = true;
         MusicController.Instance.PlayMusicEff("btn");
+        if (!IsAdReady())
+            return;
+        IsClick = true;
         ADController.Instance.SuperStart_State_01_Collect();
     }
 
@@ -85,9 +87,22 @@ public class UI_SuperStar_Dialog : UIBase
     {
         if (IsClick)
             return;
-        IsClick = true;
         MusicController.Instance.PlayMusicEff("btn");
+        if (!IsAdReady())
+            return;
+        IsClick = true;
         ADController.Instance.SuperStart_State_02_Double_Collect(Money, GoldText);
+    }
+
+    /// <summary>
+    /// An ad needs the network and a loaded ad; otherwise the warning shows, as on the other panels.
+    /// </summary>
+    bool IsAdReady()
+    {
+        if (GameManager.Instance.IsHaveNet() && ADMgr.Instance.IsReawardReadly())
+            return true;
+        GameManager._UiPanelManager.ShowUI(UiId.NetWarning_Dialog);
+        return false;
     }
 
     /// <summary>

@@ -294,6 +294,11 @@ public class PanelTests
         UI_SuperStar_Dialog dialog = Open<UI_SuperStar_Dialog>("SuperStarBtn", UiId.Super_star_Dialog);
         SuprerStar star = GameManager._DataMgr.GetSuperData(1);
         Assert.Equal(star.Desc, dialog.DescText.text);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Boot.Click(Boot.Button(dialog, "Body/AdBtn"));
+        Engine.Step();
+        Assert.Equal((true, true, "Ad Is Loading"), (Boot.Showing(UiId.Super_star_Dialog), dialog.AdBtn.activeSelf, Warning()));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Boot.Click(Boot.Button(dialog, "Body/AdBtn"));
         Assert.False(Boot.Showing(UiId.Super_star_Dialog));
         Engine.Step();
@@ -301,6 +306,11 @@ public class PanelTests
         int money = Mathf.RoundToInt(star.Ratio * GameData.GetHouseUpgradeMoney_Basic(1));
         Assert.Equal("$" + money, dialog.GoldText.text);
         ulong gold = P.PlayerGolde;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Boot.Click(Boot.Button(dialog, "Body/DoubleBtn"));
+        Engine.Step();
+        Assert.Equal((true, true, gold), (Boot.Showing(UiId.Super_star_Dialog), Boot.Showing(UiId.NetWarning_Dialog), P.PlayerGolde));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Boot.Click(Boot.Button(dialog, "Body/DoubleBtn"));
         Engine.Step();
         Assert.True(P.PlayerGolde >= gold + 2ul * (ulong)money);
