@@ -355,6 +355,7 @@ public class Guid : MonoBehaviour
                 Destroy(GameManager.Instance.StopGoldCarGo);
             }
             SpawnMgr.IsZeroGenCar = false;
+            SpawnMgr.IsAllowGenCar = true;
         }
 
     }

@@ -49,6 +49,21 @@ public class TutorialTests
     }
 
     [Fact]
+    public void AGoldCarLeftAloneEndsTheTutorialAfterThirtySecondsAndCarsComeAgain()
+    {
+        string save = Boot.Folder();
+        PlayerPrefs.SetInt("SBVersion", 301);
+        PlayerPrefs.SetInt("GuidState", 5);
+        PlayerPrefs.Save();
+        Boot.Start(save);
+        Boot.RunUntil(() => SpawnMgr.GoldCarList.Count > 0, 5);
+        Engine.Run(30);
+        Assert.Equal((6, 0), (PlayerPrefs.GetInt("GuidState"), SpawnMgr.GoldCarList.Count));
+        Boot.RunUntil(() => SpawnMgr.AllCarList.Any(c => c._CarType != CarType.Gold), 30);
+        Boot.NoErrors();
+    }
+
+    [Fact]
     public void ARestartResumesTheTutorialAtTheSavedStep()
     {
         string save = Boot.NewGame();
