@@ -663,9 +663,9 @@ public class DataMgr : MonoBehaviour
         // Absences under 3 minutes are not clamped and are used as they are.
         if (TempOfflineTime >= 3 * 60)
         {
-            // Between 3 minutes and 10 hours, the offline time is capped at 2 hours whenever the
-            // stored allowance plus 2 hours does not exceed the absence. For example, an allowance
-            // of 0 and an absence of 3 h gives 0 + 7200 - 10800 < 0, so the value becomes 7200.
+            // Between 3 minutes and 10 hours, the offline time is capped at 2 hours plus the stored
+            // allowance whenever that does not exceed the absence. For example, an allowance of 0
+            // and an absence of 3 h gives 0 + 7200 - 10800 < 0, so the value becomes 7200.
             // The allowance is reduced by the absence and floored at 0.
             if (TempOfflineTime <= 10 * 60 * 60)
             {
@@ -677,7 +677,7 @@ public class DataMgr : MonoBehaviour
                 }
                 if (LeftOfflineTime <= 0)
                 {
-                    TempOfflineTime = 2 * 60 * 60;
+                    TempOfflineTime += LeftOfflineTime;
                 }
             }
             else

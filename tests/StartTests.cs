@@ -124,6 +124,16 @@ public class StartTests
     }
 
     [Fact]
+    public void ALongAbsencePaysTwoHoursPlusTheBoughtHours()
+    {
+        string save = Boot.Game(1, 600);
+        PlayerPrefs.SetInt("PlayerHaveOfflineTime", 3600);
+        SetAway(save, 250);
+        Assert.Equal((10800, 0), (GameManager._DataMgr.PlayerOffNetTime, Boot.Player.PlayerHaveOfflineTime));
+        Boot.NoErrors();
+    }
+
+    [Fact]
     public void ShortAbsencesPayNothingAndAPauseIsTimedLikeAnAbsence()
     {
         string save = Boot.Game(1, 600);
