@@ -89,7 +89,7 @@ public class UI_LucklyRound : UIBase {
         {
             StartCoroutine("LateShowVideo");
             // Set after starting the coroutine so repeated clicks start only one video request; it
-            // is cleared only on ad success or when the screen is shown again.
+            // is cleared on ad success, when no ad can play, or when the screen is shown again.
             IsShowAD = true;
         }
     }
@@ -106,6 +106,7 @@ public class UI_LucklyRound : UIBase {
         }
         else
         {
+            IsShowAD = false;
             GameManager._UiPanelManager.ShowUI(UiId.NetWarning_Dialog);
         }
     }

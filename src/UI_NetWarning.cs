@@ -52,7 +52,9 @@ public class UI_NetWarning : UIBase
 				WaringText.text = "Ad Is Loading";
 			}
 		}
-		// Started by name so OnHide's StopAllCoroutines cancels it when the popup is closed early.
+		// Started by name so OnHide's StopAllCoroutines cancels it when the popup is closed early;
+		// the countdown of an earlier show is stopped, so each show gets its 3 s.
+		base.StopCoroutine("HideDialig");
 		base.StartCoroutine("HideDialig");
     }
     IEnumerator HideDialig()

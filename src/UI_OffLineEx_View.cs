@@ -73,14 +73,14 @@ public class UI_OffLineEx_View : UIBase
 
     void OnSuccessCallBack()
     {
-        GameManager._DataMgr._PlayerData.PlayerHaveOfflineTime += 3600 * 2;
+        GameManager._DataMgr._PlayerData.PlayerHaveOfflineTime = Mathf.Min(GameManager._DataMgr._PlayerData.PlayerHaveOfflineTime + 3600 * 2, 3600 * 8);
         ADMgr.Instance.SendGameEven_Active_Rewardvideo("offline_Manager");
         UpdateSlideValue();
         GameManager._DataMgr.SavePlayerData();
     }
 
     /// <summary>
-    /// The cap is checked before adding, so a two-hour ad reward from seven hours can reach nine.
+    /// Eight hours is the most; the ad's two hours stop there.
     /// </summary>
     bool IsMaxOfflineTime()
     {

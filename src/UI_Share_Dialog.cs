@@ -52,6 +52,7 @@ public class UI_Share_Dialog : UIBase
 
         BG_Trans.localScale = Vector3.one;
         StarCount = 0;
+        IsClickFirstOne = 0;
 
         // Assumes StarArray holds at least five entries.
         for (int i = 0; i < 5; i++)

@@ -211,6 +211,11 @@ public class PanelTests
     {
         Boot.Game(3, 600);
         UI_LucklyRound wheel = Open<UI_LucklyRound>("LuckBtn", UiId.LucklyRound_View);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Boot.Click(Boot.Button(wheel, "AD_State_Btn_01"));
+        Engine.Run(0.1f);
+        Assert.Equal((0, "Ad Is Loading"), (P.FreePointCount, Warning()));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Boot.Click(Boot.Button(wheel, "AD_State_Btn_01"));
         Engine.Run(0.1f);
         Assert.Equal((3, "(3/3)"), (P.FreePointCount, wheel.FreeAmountText.text));
@@ -248,8 +253,9 @@ public class PanelTests
         Boot.Click(Boot.Panel<UI_NetWarning>(UiId.NetWarning_Dialog).GetComponent<Button>());
         Assert.False(Boot.Showing(UiId.NetWarning_Dialog));
         Boot.Click(spin);
-        Engine.Run(2.9f);
-        Assert.True(Boot.Showing(UiId.NetWarning_Dialog));
+        Engine.Run(2);
+        Boot.Click(spin);
+        ClosesAfter(UiId.NetWarning_Dialog, 3);
 
         P.PlayerDemond = 2;
         Boot.Click(spin);
@@ -276,11 +282,11 @@ public class PanelTests
             Engine.Step();
         }
         Assert.Equal((25200, 25200), (P.PlayerHaveOfflineTime, PlayerPrefs.GetInt("PlayerHaveOfflineTime")));
-        Boot.Click(diamond);
-        Assert.Equal(28800, P.PlayerHaveOfflineTime);
         Boot.Click(video);
         Engine.Step();
-        Assert.Equal((28800, "Offline business hours have been the maximum!"), (P.PlayerHaveOfflineTime, Warning()));
+        Assert.Equal(28800, P.PlayerHaveOfflineTime);
+        Boot.Click(diamond);
+        Assert.Equal((28800, 1, "Offline business hours have been the maximum!"), (P.PlayerHaveOfflineTime, P.PlayerDemond, Warning()));
         Boot.NoErrors();
     }
 
@@ -367,6 +373,9 @@ public class PanelTests
         Boot.Click(Boot.Button(dialog, "Body/ConfirmBtn"));
         Assert.Equal((null, 0, false), (Application.OpenedURL, P.IsShare, Boot.Showing(UiId.Share_Dialog)));
 
+        Boot.Click(Boot.Button(Main, "ShareBtn"));
+        Boot.Click(Boot.Button(dialog, "Body/Stars/Star0"));
+        Boot.Click(Boot.Button(dialog, "Body/ConfirmBtn"));
         Boot.Click(Boot.Button(Main, "ShareBtn"));
         Boot.Click(Boot.Button(dialog, "Body/Stars/Star0"));
         Assert.True(dialog.StarArray[0].activeSelf);
