@@ -71,7 +71,6 @@ public class CarmerMgr : MonoBehaviour
         {
             TargetCamerTrans = new GameObject("TargetTrans").transform;
             TargetCamerTrans.position = MainCarmerTrans.position;
-            TargetCamerTrans.rotation = MainCarmerTrans.rotation;
         }
 
     }
@@ -337,6 +336,11 @@ public class CarmerMgr : MonoBehaviour
                 oldDistance = newDistance;
             }
 
+        }
+        else
+        {
+            // The pinch has ended, so the next one starts without an old distance.
+            oldDistance = 0;
         }
     }
     float vo = 0.25f;

@@ -161,14 +161,12 @@ public class UI_HouseProfit : UIBase
             }
         }
         //动画获得星星
-        if (IsRecordHalf != IsHalf)
+        if (IsHalf && curShowIndex != LastShowIndex)
         {
-            // A change in the half flag animates the star at the old full count. The callback
-            // always sets a half sprite there. When that index is below the new full count, the
-            // loop below then replaces it with a full star.
-            UIAnimationFinalArray[RecoedFullNum]._CallBackAction = () =>
+            // A new half star is animated after the new full stars.
+            UIAnimationFinalArray[FullNum]._CallBackAction = () =>
             {
-                StarImageArray[RecoedFullNum].overrideSprite = HalfStarImage;
+                StarImageArray[FullNum].overrideSprite = HalfStarImage;
                 IsAnimationFinish = true;
             };
             // The 0.4 s delay comes only before the first animated star, so the dialog can appear
@@ -179,7 +177,7 @@ public class UI_HouseProfit : UIBase
                 IsfirstDelay = false;
             }
             
-            UIAnimationFinalArray[RecoedFullNum].gameObject.SetActive(true);
+            UIAnimationFinalArray[FullNum].gameObject.SetActive(true);
             yield return new WaitUntil(() =>  IsAnimationFinish );
         }
 

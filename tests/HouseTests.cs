@@ -10,27 +10,38 @@ public class HouseTests
         return new Touch { fingerId = id, position = pos, deltaPosition = delta, deltaTime = Engine.DeltaTime, phase = phase };
     }
 
-    [Fact]
-    public void DraggingPansToTheNextHouseWithinBoundsAndPinchingZooms()
+    /// <summary>A one-finger drag of that many frames, each moving by delta.</summary>
+    static void Drag(Vector2 delta, int frames)
     {
-        Boot.Game(12, 600);
         Vector2 p = new Vector2(540, 960);
         Input.SetTouches(Finger(0, p, Vector2.zero, TouchPhase.Began));
         Engine.Step();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < frames; i++)
         {
-            p += new Vector2(-60, 0);
-            Input.SetTouches(Finger(0, p, new Vector2(-60, 0), TouchPhase.Moved));
+            p += delta;
+            Input.SetTouches(Finger(0, p, delta, TouchPhase.Moved));
             Engine.Step();
         }
         Input.SetTouches(Finger(0, p, Vector2.zero, TouchPhase.Ended));
         Engine.Step();
         Input.SetTouches();
         Engine.Run(4);
+    }
+
+    [Fact]
+    public void DraggingPansToTheNextHouseWithinBoundsAndPinchingZooms()
+    {
+        Boot.Game(12, 600);
         Transform cam = GameManager._CarmerMgr.MainCamera.transform;
+        float y = cam.position.y;
+        Drag(new Vector2(-60, 0), 30);
         Assert.InRange(cam.position.x, -11.74f - 2.01f, -11.74f + 1f);
         Assert.Equal(1, GameManager._HouseMgr.StayHouseIndex);
         Assert.Equal(GameManager._DataMgr.GetHouseName(2), UI_MainView.Instance.HouseNameText.text);
+        // A vertical drag moves over the ground, within the bounds, at the camera's height.
+        Drag(new Vector2(0, 40), 80);
+        Drag(new Vector2(0, -40), 160);
+        Assert.Equal(y, cam.position.y, 2);
 
         Camera camera = GameManager._CarmerMgr.MainCamera;
         for (int i = 0; i < 40; i++)
@@ -38,6 +49,12 @@ public class HouseTests
             Input.SetTouches(Finger(0, new Vector2(500 - i * 5, 900), Vector2.zero, TouchPhase.Moved), Finger(1, new Vector2(600 + i * 5, 900), Vector2.zero, TouchPhase.Moved));
             Engine.Step();
         }
+        Assert.Equal(45f, camera.fieldOfView);
+        // A new pinch starts without the last one's distance: its first frame does not zoom.
+        Input.SetTouches();
+        Engine.Step();
+        Input.SetTouches(Finger(0, new Vector2(450, 900), Vector2.zero, TouchPhase.Moved), Finger(1, new Vector2(650, 900), Vector2.zero, TouchPhase.Moved));
+        Engine.Step();
         Assert.Equal(45f, camera.fieldOfView);
         for (int i = 0; i < 40; i++)
         {
@@ -187,6 +204,23 @@ public class HouseTests
         view.OnDoubleClick();
         Engine.Run(1);
         Assert.Equal(gold + 100ul, Boot.Player.PlayerGolde);
+        Boot.NoErrors();
+    }
+
+    [Fact]
+    public void TheProfitViewDrawsTheNewHalfStarAfterTheNewFullStars()
+    {
+        Boot.Game(10, 600);
+        DataMgr.HouseCarRewardLevel[0] = 11;
+        DataMgr.HouseCarRandomLevel[0] = 11;
+        DataMgr.HouseCarTimeLevel[0] = 5;
+        DataMgr.OfflineStarArray[0] = 1;
+        Boot.RunUntil(() => UI_MainView.Instance.ProfitBG.activeSelf, 40);
+        Boot.Click(UI_MainView.Instance.ProfitBG.GetComponent<UnityEngine.UI.Button>());
+        Engine.Run(3);
+        UI_HouseProfit view = Boot.Panel<UI_HouseProfit>(UiId.HouseProfit_View);
+        Assert.Equal(new[] { "Normal", "Normal", "Half", "None", "None" }, view.StarImageArray.Select(i => i.overrideSprite.name));
+        Assert.Equal(2.5f, DataMgr.OfflineStarArray[0]);
         Boot.NoErrors();
     }
 
