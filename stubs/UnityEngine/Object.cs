@@ -374,6 +374,6 @@ namespace UnityEngine
         public Vector2 offsetMin;
         public Vector2 offsetMax;
 
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect(sizeDelta.x); } }
     }
 }
