@@ -1,6 +1,6 @@
 // Stand-in for the rest of UnityEngine that the game touches: Time, Input (touches set by the caller),
 // PlayerPrefs (one JSON file in persistentDataPath), Debug (stdout), Application, yield instructions,
-// attributes, and components that only keep state here (Animation, ParticleSystem, AudioSource, Renderer).
+// attributes, and components that only keep state or do nothing here (Animation, ParticleSystem, AudioSource, Renderer).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return Engine.DeltaTime; } }
         public static float time { get { return (float)Engine.time; } }
         public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public enum TouchPhase
@@ -23,12 +22,10 @@ namespace UnityEngine
         Moved,
         Stationary,
         Ended,
-        Canceled,
     }
 
     public enum KeyCode
     {
-        None,
         S,
     }
 
@@ -50,8 +47,9 @@ namespace UnityEngine
         /// <summary>A fresh array each call, as in Unity.</summary>
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 
-        /// <summary>Set by the caller (host or test) along with mouseButton.</summary>
-        public static Vector3 mousePosition { get; set; }
+        /// <summary>No mouse here: always zero.</summary>
+        public static Vector3 mousePosition { get; }
+        /// <summary>Set by the caller (host or test).</summary>
         public static bool mouseButton;
 
         public static bool GetMouseButtonDown(int button)
@@ -78,11 +76,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
         /// <summary>Also recorded in Engine.Errors.</summary>
         public static void LogError(object message)
         {
@@ -94,7 +87,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork,
     }
 
@@ -211,52 +203,38 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Legacy animation: keeps the clip last played (no clips are evaluated here).</summary>
+    /// <summary>Legacy animation: no clips are evaluated here.</summary>
     public class Animation : Component
     {
-        public string clip;
-        public bool isPlaying { get { return clip != null; } }
-
         public bool Play(string animation)
         {
-            clip = animation;
             return true;
         }
 
         public void PlayQueued(string animation)
         {
-            clip = animation;
         }
     }
 
-    /// <summary>Keeps whether it plays; nothing is emitted.</summary>
+    /// <summary>Nothing is emitted.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
-        public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
+        public void Play() { }
+        public void Play(bool withChildren) { }
+        public void Stop(bool withChildren) { }
     }
 
-    /// <summary>Keeps its settings and the clips it was asked to play; no sound is made.</summary>
+    /// <summary>Keeps its settings; no sound is made.</summary>
     public class AudioSource : Component
     {
         public bool mute;
         public bool loop;
-        public float volume = 1f;
         public AudioClip clip;
-        public bool isPlaying;
-        /// <summary>The one-shot clip last played, for the caller to read.</summary>
-        public AudioClip lastOneShot;
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            lastOneShot = clip;
         }
     }
 
