@@ -402,8 +402,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (time < e.next - 1e-6) continue;
-                if (e.rate > 0) e.next += e.rate;
-                else invokes.Remove(e);
+                e.next += e.rate;
                 Call(() => e.method.Invoke(e.owner, null));
             }
         }

@@ -55,11 +55,6 @@ namespace UnityEngine
         {
             return Cloner.Instantiate(original, parent);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class Component : Object
@@ -69,16 +64,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public string tag { get { return go.tag; } }
-        public override string name { get { return go.name; } set { go.name = value; } }
+        public override string name { get { return go.name; } }
 
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
         }
 
         public T GetComponentInParent<T>()
@@ -126,11 +116,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, null);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Engine.AddInvoke(this, methodName, time, -1f);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -259,13 +244,13 @@ namespace UnityEngine
         [NonSerialized] internal Quaternion localRot = Quaternion.identity;
         [NonSerialized] internal Vector3 localScl = Vector3.one;
 
-        public Transform parent { get { return parentT; } set { SetParent(value); } }
+        public Transform parent { get { return parentT; } }
         public int childCount { get { return children.Count; } }
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -318,11 +303,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentT == null ? Engine.Roots.IndexOf(this) : parentT.children.IndexOf(this);
         }
 
         public void SetAsLastSibling()
