@@ -44,15 +44,12 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get; internal set; }
     }
 
     public struct Ray
@@ -70,9 +67,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -92,10 +86,7 @@ namespace UnityEngine
                 {
                     best = t;
                     Rigidbody rb = c.attachedRigidbody;
-                    hitInfo.collider = c;
                     hitInfo.transform = rb != null ? rb.transform : c.transform;
-                    hitInfo.distance = t;
-                    hitInfo.point = ray.origin + ray.direction * t;
                 }
             }
             return best < float.MaxValue;
@@ -185,7 +176,7 @@ namespace UnityEngine
 
         static Collision Hit(Collider other, Rigidbody body)
         {
-            return new Collision { collider = other, gameObject = body != null ? body.gameObject : other.gameObject };
+            return new Collision { gameObject = body != null ? body.gameObject : other.gameObject };
         }
 
         /// <summary>Sends the message to the scripts on the collider's object and on its Rigidbody's object.</summary>
@@ -216,7 +207,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
-        public bool orthographic;
 
         /// <summary>A pinhole ray through the pixel, from the vertical field of view and the screen size.</summary>
         public Ray ScreenPointToRay(Vector3 pos)
