@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Spine
 {
-    /// <summary>List whose backing array is exposed; here Items holds exactly Count entries.</summary>
+    /// <summary>List whose backing array is exposed; here Items has no spare slots.</summary>
     public class ExposedList<T>
     {
         public T[] Items;
@@ -13,12 +13,6 @@ namespace Spine
         public ExposedList(params T[] items)
         {
             Items = items;
-        }
-
-        /// <summary>Number of entries.</summary>
-        public int Count
-        {
-            get { return Items.Length; }
         }
     }
 
@@ -100,15 +94,13 @@ namespace Spine
     /// <summary>An animation playing on a track.</summary>
     public class TrackEntry
     {
-        /// <summary>Makes an entry playing animation, looped or not.</summary>
-        public TrackEntry(Animation animation, bool loop)
+        /// <summary>Makes an entry playing animation.</summary>
+        public TrackEntry(Animation animation)
         {
             Animation = animation;
-            Loop = loop;
         }
 
         public Animation Animation { get; private set; }
-        public bool Loop { get; private set; }
     }
 
     /// <summary>Which animation plays on each track.</summary>
@@ -129,7 +121,7 @@ namespace Spine
             Animation animation = _data.FindAnimation(animationName);
             if (animation == null)
                 throw new ArgumentException("Animation not found: " + animationName, nameof(animationName));
-            TrackEntry entry = new TrackEntry(animation, loop);
+            TrackEntry entry = new TrackEntry(animation);
             _tracks[trackIndex] = entry;
             return entry;
         }

@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         /// <summary>Persistent calls first, then the listeners added in code.</summary>
         public void Invoke()
         {
