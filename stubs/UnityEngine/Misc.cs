@@ -240,15 +240,14 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material sharedMaterial;
         [NonSerialized] Material instance;
 
-        /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
+        /// <summary>This renderer's own material, made on first use.</summary>
         public Material material
         {
             get
             {
-                if (instance == null) instance = new Material { name = (sharedMaterial != null ? sharedMaterial.name : "Default") + " (Instance)", color = sharedMaterial != null ? sharedMaterial.color : Color.white };
+                if (instance == null) instance = new Material { name = "Default (Instance)" };
                 return instance;
             }
         }
