@@ -219,42 +219,42 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         /// <summary>Moves the world position to endValue.</summary>
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration, () => from = target.position,
-                t => target.position = Snap(Lerp(from, endValue, t), snapping));
+                t => target.position = Lerp(from, endValue, t));
         }
 
         /// <summary>Moves the world y to endValue.</summary>
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             float from = 0f;
             return new Tweener(target, duration, () => from = target.position.y, t =>
             {
                 Vector3 p = target.position;
                 p.y = from * (1f - t) + endValue * t;
-                target.position = Snap(p, snapping);
+                target.position = p;
             });
         }
 
         /// <summary>Moves the local position to endValue.</summary>
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration, () => from = target.localPosition,
-                t => target.localPosition = Snap(Lerp(from, endValue, t), snapping));
+                t => target.localPosition = Lerp(from, endValue, t));
         }
 
         /// <summary>Moves the local y to endValue.</summary>
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             float from = 0f;
             return new Tweener(target, duration, () => from = target.localPosition.y, t =>
             {
                 Vector3 p = target.localPosition;
                 p.y = from * (1f - t) + endValue * t;
-                target.localPosition = Snap(p, snapping);
+                target.localPosition = p;
             });
         }
 
@@ -278,7 +278,7 @@ namespace DG.Tweening
         /// <summary>
         /// Moves the position to endValue while y bounces numJumps times up to jumpPower.
         /// </summary>
-        public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration, () => from = target.position, t =>
@@ -286,7 +286,7 @@ namespace DG.Tweening
                 Vector3 p = Lerp(from, endValue, t);
                 if (t < 1f)
                     p.y += jumpPower * Mathf.Abs(Mathf.Sin(Mathf.PI * numJumps * t));
-                target.position = Snap(p, snapping);
+                target.position = p;
             });
         }
 
@@ -295,7 +295,7 @@ namespace DG.Tweening
         /// second; randomness (0..180) is how far each new direction may turn away from the reverse
         /// of the last. Ends at the start rotation.
         /// </summary>
-        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90, int vibrato = 10, float randomness = 90)
         {
             Quaternion from = Quaternion.identity;
             Vector3 direction = Vector3.up;
@@ -314,7 +314,7 @@ namespace DG.Tweening
                     Vector3 turn = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f));
                     direction = (direction * -1f + turn * (randomness / 180f)).normalized;
                 }
-                float amount = strength * (fadeOut ? 1f - t : 1f);
+                float amount = strength * (1f - t);
                 target.localRotation = from * Quaternion.Euler(direction * amount);
             });
         }
@@ -323,14 +323,6 @@ namespace DG.Tweening
         private static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return a * (1f - t) + b * t;
-        }
-
-        /// <summary>Rounds each component when snapping is on.</summary>
-        private static Vector3 Snap(Vector3 v, bool snapping)
-        {
-            if (!snapping)
-                return v;
-            return new Vector3(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y), Mathf.RoundToInt(v.z));
         }
     }
 
