@@ -26,7 +26,7 @@ public class AutoDestoryMoneyText : MonoBehaviour {
     public IEnumerator HideMoneyText(Text _moneyText,Color textColor, Shadow shadow,Outline outline)
     {
         // The move starts now and lasts 2 s; the fade starts at 1.7 s and ends at 2.4 s.
-        transform.DOLocalMove(transform.position + new Vector3(-0.25f, 2.5f, -0.5f), 2).SetEase(Ease.Linear);
+        transform.DOLocalMove(transform.localPosition + new Vector3(-0.25f, 2.5f, -0.5f), 2).SetEase(Ease.Linear);
         yield return new WaitForSeconds(1.7f);
         _moneyText.DOColor(textColor, 0.7f).SetEase(Ease.Linear);
       

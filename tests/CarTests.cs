@@ -14,6 +14,8 @@ public class CarTests
     public void CarsQueuePayAtTheCashPointAndLeave()
     {
         Boot.Game(1, 600);
+        // The money label rises from where it spawns, wherever the pool stands.
+        SpawnMgr._SpawnPool.transform.position = new Vector3(5, 0, 0);
         Boot.RunUntil(() => WaitingCar() != null, 30);
         Car car = WaitingCar();
         Assert.True(GameManager._HouseMgr.HouseTrans[0].LeftCDImage.transform.parent.gameObject.activeSelf
@@ -24,6 +26,9 @@ public class CarTests
         Assert.Equal(car.IsPopUp ? 15 : 10, car.CarCash);
         Transform money = Boot.Children(SpawnMgr._SpawnPool.transform).FirstOrDefault(t => t.GetComponent<AutoDestoryMoneyText>() && t.gameObject.activeSelf);
         Assert.NotNull(money);
+        Vector3 spawn = money.position;
+        Engine.Run(2.1f);
+        Assert.True(Vector3.Distance(spawn + new Vector3(-0.25f, 2.5f, -0.5f), money.position) < 0.1f);
         Boot.RunUntil(() => !money.gameObject.activeSelf, 3);
         Boot.RunUntil(() => !car.gameObject.activeSelf, 20);
         Assert.DoesNotContain(car, SpawnMgr.AllCarList);
