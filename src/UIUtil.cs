@@ -26,12 +26,11 @@ public class UIUtil {
     }
 
     /// <summary>
-    /// Depth-first search that includes goParent itself and inactive children aren't returned by
-    /// GetComponentsInChildren's default, so only active objects are found. Returns the first name
-    /// match, or null when none.
+    /// Depth-first search that includes goParent itself and inactive children, so an inactive
+    /// object is found too. Returns the first name match, or null when none.
     /// </summary>
     public static Transform Find_Child(GameObject goParent, string childName) {
-        Transform[] trans = goParent.GetComponentsInChildren<Transform>();
+        Transform[] trans = goParent.GetComponentsInChildren<Transform>(true);
         foreach (Transform t in trans) {
             if (t.name.Equals(childName)) {
                 return t;
@@ -48,8 +47,7 @@ public class UIUtil {
     public static void OpenLoadSceneHelper() {
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
         if (uiRoot != null) {
-            // Find_Child returns null if the helper is missing or inactive, and .gameObject then
-            // throws.
+            // Find_Child returns null if the helper is missing, and .gameObject then throws.
             GameObject s = Find_Child(uiRoot, "LoadSceneHelper").gameObject;
             if (!s.activeInHierarchy) {
                 s.SetActive(true);

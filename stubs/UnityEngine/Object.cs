@@ -204,15 +204,15 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Depth first, this object included, inactive objects skipped.</summary>
-        public T[] GetComponentsInChildren<T>()
+        /// <summary>Depth first, this object included, inactive objects skipped unless included.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
-            if (activeInHierarchy) Collect(_transform, list);
+            if (includeInactive || activeInHierarchy) Collect(_transform, list, includeInactive);
             return list.ToArray();
         }
 
-        static void Collect<T>(Transform t, List<T> list)
+        static void Collect<T>(Transform t, List<T> list, bool includeInactive)
         {
             foreach (Component c in t.go.comps)
             {
@@ -220,7 +220,7 @@ namespace UnityEngine
             }
             foreach (Transform child in t.children)
             {
-                if (child.go.activeFlag) Collect(child, list);
+                if (includeInactive || child.go.activeFlag) Collect(child, list, includeInactive);
             }
         }
 
