@@ -163,7 +163,9 @@ public class UI_HouseProfit : UIBase
         //动画获得星星
         if (IsHalf && curShowIndex != LastShowIndex)
         {
-            // A new half star is animated after the new full stars.
+            // A new half star is animated in the place after the new full stars, and finishes
+            // before they start.
+            IsAnimationFinish = false;
             UIAnimationFinalArray[FullNum]._CallBackAction = () =>
             {
                 StarImageArray[FullNum].overrideSprite = HalfStarImage;

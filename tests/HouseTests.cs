@@ -217,8 +217,11 @@ public class HouseTests
         DataMgr.OfflineStarArray[0] = 1;
         Boot.RunUntil(() => UI_MainView.Instance.ProfitBG.activeSelf, 40);
         Boot.Click(UI_MainView.Instance.ProfitBG.GetComponent<UnityEngine.UI.Button>());
-        Engine.Run(3);
         UI_HouseProfit view = Boot.Panel<UI_HouseProfit>(UiId.HouseProfit_View);
+        // One star animates at a time: the half star first, then the new full star.
+        Engine.Run(0.6f);
+        Assert.Equal((false, true), (view.UIAnimationFinalArray[1].gameObject.activeSelf, view.UIAnimationFinalArray[2].gameObject.activeSelf));
+        Engine.Run(2.4f);
         Assert.Equal(new[] { "Normal", "Normal", "Half", "None", "None" }, view.StarImageArray.Select(i => i.overrideSprite.name));
         Assert.Equal(2.5f, DataMgr.OfflineStarArray[0]);
         Boot.NoErrors();
