@@ -168,7 +168,7 @@ public class UI_LucklyRound : UIBase {
             // exclusive) picks the slot, and 8 or 9 full turns (also exclusive max) give spin
             // time. Example: 8 rounds, rotNum 3 gives 8*360+135 = 3015 degrees.
             FinalAngle = RandomRounds * 360 + rotNum * 45f;
-            Pointer.DORotate(new Vector3(0, 0, -FinalAngle), Duration, RotateMode.Fast).OnComplete(OnPointFinished).
+            Pointer.DORotate(new Vector3(0, 0, -FinalAngle), Duration, RotateMode.FastBeyond360).OnComplete(OnPointFinished).
                 OnUpdate(OnPointRoundUpdate).SetEase(Ease.InOutQuad);
             // Cleared only after the spin starts; IsPause blocks new spins and delays the video
             // until OnPointFinished sets it back.

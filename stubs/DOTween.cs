@@ -32,7 +32,7 @@ namespace DG.Tweening
     /// <summary>How a rotation tween reaches its end angles.</summary>
     public enum RotateMode
     {
-        Fast
+        FastBeyond360
     }
 
     /// <summary>
@@ -266,13 +266,15 @@ namespace DG.Tweening
                 t => target.localScale = Lerp(from, endValue, t));
         }
 
-        /// <summary>Turns the world rotation to endValue (Euler angles) along the shortest path.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>
+        /// Turns the world rotation from its Euler angles to endValue through every angle between,
+        /// so full turns in endValue are made.
+        /// </summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
-            Quaternion from = Quaternion.identity;
-            Quaternion to = Quaternion.Euler(endValue);
-            return new Tweener(target, duration, () => from = target.rotation,
-                t => target.rotation = t >= 1f ? to : Quaternion.Slerp(from, to, t));
+            Vector3 from = Vector3.zero;
+            return new Tweener(target, duration, () => from = target.eulerAngles,
+                t => target.eulerAngles = Lerp(from, endValue, t));
         }
 
         /// <summary>

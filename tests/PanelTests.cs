@@ -224,7 +224,15 @@ public class PanelTests
         Random.InitState(7);
         Boot.Click(Boot.Button(wheel, "AD_State_Btn_02"));
         Assert.Equal(2, P.FreePointCount);
-        Engine.Run(4.9f);
+        // The pointer makes its 8 or 9 full turns before it lands.
+        float turned = 0, last = 0;
+        for (float t = 0; t < 4.9f; t += Engine.DeltaTime)
+        {
+            Engine.Step();
+            turned += (wheel.Pointer.eulerAngles.z - last + 540f) % 360f - 180f;
+            last = wheel.Pointer.eulerAngles.z;
+        }
+        Assert.True(turned < -8 * 360, turned.ToString());
         Assert.False(Main.LucklyTotalRate > 1 || Boot.Showing(UiId.UI_AnimaView));
         Engine.Run(0.2f);
         Assert.InRange(GParma.Instance.LucklyRateList.Single().LeftTimer, 7199f, 7200f);
