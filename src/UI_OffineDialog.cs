@@ -62,7 +62,8 @@ public class UI_OffineDialog : UIBase {
         DoubleCollectButton.gameObject.SetActive(true);
     }
     public void OnCollectClick() {
-        // Guards against double taps while the hide animation runs.
+        // Guards against double taps, and taps after the doubled reward, while the hide
+        // animation runs.
         if (IsClick) return;
         IsClick = true;
         IsDoubleClick = false;
@@ -77,6 +78,7 @@ public class UI_OffineDialog : UIBase {
         StartCoroutine(HideView());
     }
     public void OnDoubleCollectClick() {
+        if (IsClick) return;
         MusicController.Instance.PlayMusicEff("btn");
         if (GameManager.Instance.IsHaveNet() && ADMgr.Instance.IsReawardReadly()) {
             ADMgr.Instance.SendGameEven_Offline_Collect(totalMoney * 2, true, 2);
@@ -97,6 +99,7 @@ public class UI_OffineDialog : UIBase {
     /// Rewarded-ad success: pays double and marks the result so HideView reports "|AD".
     /// </summary>
     void DoubleCallBack() {
+        IsClick = true;
         IsDoubleClick = true;
         if (UI_MainView.Instance.Ad_InterCount < 1) {
             UI_MainView.Instance.Ad_InterCount++;

@@ -118,6 +118,9 @@ public class StartTests
         Assert.Equal("Ad Is Loading", Boot.Panel<UI_NetWarning>(UiId.NetWarning_Dialog).WaringText.text);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Boot.Click(dialog.DoubleCollectButton);
+        Engine.Run(0.1f);
+        // Collect tapped while the dialog hides pays nothing more.
+        Boot.Click(dialog.CollectButton);
         Engine.Run(1);
         Assert.Equal(gold + 2ul * (ulong)money, Boot.Player.PlayerGolde);
         Boot.NoErrors();
