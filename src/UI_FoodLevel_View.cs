@@ -318,7 +318,8 @@ public class UI_FoodLevel_View : UIBase
     }
     public override void OnHide()
     {
-
+        // The button check started in OnShow stops with the popup; the next show starts it again.
+        CancelInvoke("UpdateResearchText");
 
         // Texts still fading when the popup closes are destroyed here; the callback checks for
         // null because Unity reports destroyed objects as null.

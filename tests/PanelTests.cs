@@ -166,7 +166,7 @@ public class PanelTests
     public void ResearchSpendsGoldAndLevelsTheDishAtItsThreshold()
     {
         PlayerFoodSaveData dish = new PlayerFoodSaveData(1, 5, 1);
-        UI_FoodLevel_View view = OpenDish(4, 5000, dish);
+        UI_FoodLevel_View view = OpenDish(5, 5000, dish);
         Assert.Equal(("100", "LV1", "0/100"), (view.ResearchText.text, view.CurLevelText.text, view.ProgramText.text));
         ulong gold = P.PlayerGolde;
         int clicks = 0;
@@ -178,6 +178,10 @@ public class PanelTests
         Engine.Run(0.5f);
         Assert.False(Boot.Showing(UiId.Food_Level_View));
         Assert.StartsWith("1|2|", PlayerPrefs.GetString("HaveFoodList"));
+        // Shown again for a dish the player does not own, research stays off.
+        Boot.Click(Dish(2).GetComponent<Button>());
+        Engine.Run(2);
+        Assert.False(view.ResearchBtn.interactable);
         Boot.NoErrors();
     }
 

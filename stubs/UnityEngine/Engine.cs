@@ -392,6 +392,11 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { owner = owner, method = m, next = time + delay, rate = rate });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string name)
+        {
+            invokes.RemoveAll(e => e.owner == (object)owner && e.method.Name == name);
+        }
+
         static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToArray())

@@ -122,6 +122,11 @@ namespace UnityEngine
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
     }
 
     public sealed class GameObject : Object
