@@ -241,11 +241,11 @@ public class UI_FoodLevel_View : UIBase
 
         _playerFoodSaveData.FoodExp += temp_num;
 
-        // At level 10 or above, experience is clamped to the cap and the dish switches to its
-        // upgraded sprite.
+        // At level 10 or above, the level stays 10, experience is clamped to the cap and the dish
+        // switches to its upgraded sprite.
         if (_playerFoodSaveData.FoodExp >= curLevelMaxExp && _playerFoodSaveData.FoodLevel >= 10)
         {
-            _playerFoodSaveData.FoodLevel++;
+            _playerFoodSaveData.FoodLevel = 10;
             _playerFoodSaveData.FoodExp = curLevelMaxExp;
             float incremoney = GetIncreMoney();
             UpdateIncreMoney(incremoney);

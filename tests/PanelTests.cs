@@ -190,7 +190,7 @@ public class PanelTests
     {
         UI_FoodLevel_View view = OpenDish(4, 5000, new PlayerFoodSaveData(1, 9.5f, 1) { FoodLevel = 10, FoodExp = 540 });
         Boot.Click(view.ResearchBtn);
-        Assert.Equal(("Max", false, "550/550"), (view.ResearchText.text, view.ResearchBtn.interactable, view.ProgramText.text));
+        Assert.Equal(("Max", false, "550/550", "LV10", "10.0$"), (view.ResearchText.text, view.ResearchBtn.interactable, view.ProgramText.text, view.CurLevelText.text, view.IncreaseMoneyText.text));
         Sprite full = GameManager._DataMgr.GetNewFoodSprite(1);
         Assert.Same(full, view.FoodIcon.overrideSprite);
         Assert.Same(full, Dish(1).GetChild(0).GetChild(0).GetComponent<Image>().overrideSprite);
