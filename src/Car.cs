@@ -533,8 +533,9 @@ public class Car : MonoBehaviour
     public void SetCarCDByIsStarCD()
     {
         // Shifts the remaining time by the change in total CD, e.g. record 10, new CD 6, remaining
-        // 7 gives 3.
+        // 7 gives 3. The new CD is recorded, so a later change is shifted from it.
         QueueTimer -= (RecordQueueTimer - GameData.GetTotalCD(HouseIndex));
+        RecordQueueTimer = GameData.GetTotalCD(HouseIndex);
     }
 
     private int SetCarMoney()

@@ -622,9 +622,8 @@ public class DataMgr : MonoBehaviour
         DebugMgr.LogMessage("玩家离线时间：" + DifTime.Days + "天" + DifTime.Hours + "小时" + DifTime.Minutes + "分钟" + DifTime.Seconds + "秒");
 
         // TotalSeconds is rebuilt from its parts, for example 1 day 2 h 3 min 4 s = 86400 + 7200 +
-        // 180 + 4 = 93784. A clock moved backwards gives a negative value, and that value passes
-        // through the checks below unchanged.
-        int TempOfflineTime = DifTime.Days * 24 * 60 * 60 + DifTime.Hours * 60 * 60 + DifTime.Minutes * 60 + DifTime.Seconds;
+        // 180 + 4 = 93784. A clock moved backwards counts as no absence.
+        int TempOfflineTime = Math.Max(0, DifTime.Days * 24 * 60 * 60 + DifTime.Hours * 60 * 60 + DifTime.Minutes * 60 + DifTime.Seconds);
 
         SetOffNetTime(TempOfflineTime);
 
@@ -1620,10 +1619,9 @@ public class DataMgr : MonoBehaviour
     /// </summary>
     public CarData RandomCarByWeightCar()
     {
-        // Range(0, total + 1) with ints returns a value from 0 to total inclusive. When the value
-        // equals the total, no bucket matches and index stays 0, so the first car gets one extra
-        // chance. Call SetRandomCarList first, because an empty list throws here.
-        int randomWeight = UnityEngine.Random.Range(0, totalWeight_Spec + 1);//随机一个权重数                   
+        // Range(0, total) with ints returns a value from 0 to total - 1, so each car is drawn by
+        // its weight. Call SetRandomCarList first, because an empty list throws here.
+        int randomWeight = UnityEngine.Random.Range(0, totalWeight_Spec);//随机一个权重数                   
         int lastWeight = 0;
         int index = 0;
         for (int j = 0; j < tempList_Spec.Count; j++)
@@ -1653,7 +1651,7 @@ public class DataMgr : MonoBehaviour
     {
         // The same weighted draw as above, over the list built by SetNormalCarList, which must be
         // called first.
-        int randomWeight = UnityEngine.Random.Range(0, totalWeight_All + 1);//随机一个权重数                   
+        int randomWeight = UnityEngine.Random.Range(0, totalWeight_All);//随机一个权重数                   
         int lastWeight = 0;
         int index = 0;
         for (int j = 0; j < tempCarList_All.Count; j++)

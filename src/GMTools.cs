@@ -50,7 +50,9 @@ public class GMTools : MonoBehaviour {
     }
     public void M_10_TimeLevel()
     {
-        // Falls back to level 1 instead of going to zero or below.
+        // Falls back to level 1 instead of going to zero or below. Exp is reset on both paths,
+        // before the main view is refreshed.
+        GameManager._DataMgr._PlayerData.PlayerExp = 0;
         if (GameManager._DataMgr._PlayerData.PlayerLevel > 10)
         {
             GameManager._DataMgr._PlayerData.PlayerLevel -= 10;
@@ -66,8 +68,6 @@ public class GMTools : MonoBehaviour {
             UI_MainView.Instance.CheckBottomBtnStaTe();
             
         }
-        // Exp is reset on both paths.
-        GameManager._DataMgr._PlayerData.PlayerExp = 0;
     }
     public void InfiGole()
     {

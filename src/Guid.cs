@@ -217,7 +217,7 @@ public class Guid : MonoBehaviour
         while (Guid_03_Arrow != null)
         {
             Guid_03_Arrow.DOJump(Guid_03_ArrowPos + new Vector3(0, 5, 0), 50, 3, 1.5f);
-            yield return new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1.5f);
 
         }
     }

@@ -991,8 +991,8 @@ public class HouseMgr : MonoBehaviour
     /// <param name="HouseLevl"></param>
     public void OnHouseLevelUp(int HouseLevl)
     {
-        // Levels that are multiples of 11 get no general effect or fame effect, e.g. 11, 22, 33.
-        if (HouseLevl % 11 != 0)
+        // Levels that open a new shop get no general effect or fame effect, e.g. 11, 21, 31.
+        if (HouseLevl % 10 != 1)
         {
             PlayHouseLevelUp_Any_Paricle();
             PlayFame_LevelUp_Paricle();
@@ -1437,8 +1437,8 @@ public class HouseMgr : MonoBehaviour
         TempTrans = BuffNoticeGoArray[HouseIndex].transform;
         if (BuffNoticeGoArray[HouseIndex].gameObject.activeInHierarchy)
         {
-            // The z value is taken from the world position but written to the local position.
-            TempTrans.localPosition = new Vector3(x, y, TempTrans.position.z);
+            // The local z is kept.
+            TempTrans.localPosition = new Vector3(x, y, TempTrans.localPosition.z);
         }
     }
 

@@ -61,7 +61,8 @@ public class UI_AchMent_View : UIBase {
             UpdateCarState();
         }
         IsFirstShow = false;
-        UpdateTopTextAmount(1);
+        // The progress follows the tab still selected.
+        UpdateTopTextAmount(CarScrollRect.activeSelf ? 2 : 1);
     }
 
     /// <summary>
@@ -249,6 +250,8 @@ public class UI_AchMent_View : UIBase {
                     t.gameObject.SetActive(true);
                     t.GetChild(2).GetComponent<Text>().text = CarItemList[i].Name;
                     CarItemList[i].transform.GetChild(1).gameObject.SetActive(false);
+                    // Turns the gem badge back on, as for the dishes.
+                    t.GetChild(1).gameObject.SetActive(true);
                     for (int q = 0; q < DataMgr.PlayerClickCarList.Count; q++) {
                         if (DataMgr.PlayerHaveCarList[j] == DataMgr.PlayerClickCarList[q]) {
                             t.GetChild(3).gameObject.SetActive(true);

@@ -139,6 +139,10 @@ public class UI_Gold_Car_Dialog : UIBase
 
     private void OnDoubleCollectClick()
     {
+        if (IsClick)
+        {
+            return;
+        }
         MusicController.Instance.PlayMusicEff("btn", 1);
         // During the tutorial the doubled bonus is given without an ad, and DoubleCallBack then
         // skips the reward-video event.
@@ -168,6 +172,7 @@ public class UI_Gold_Car_Dialog : UIBase
 
     private void DoubleCallBack()
     {
+        IsClick = true;
         // Watching a reward video gives one interstitial credit. The count is capped at 1.
         if (UI_MainView.Instance.Ad_InterCount < 1)
         {

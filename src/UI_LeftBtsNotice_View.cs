@@ -53,6 +53,9 @@ public class UI_LeftBtsNotice_View : UIBase
         // The click sound plays even while closing is still locked.
         if (CanClose)
         {
+            // Locked again while it closes, as on a new show.
+            Hidetime = 1.2f;
+            CanClose = false;
             StartCoroutine(HideView());
         }
     }

@@ -12,6 +12,7 @@ public class UI_Share_Dialog : UIBase
     public GameObject[] StarArray;
     int StarCount;
     Image BG_Image;
+    Color ViewColor;
     Color RecoedViewColor;
     Transform BG_Trans;
     /// <summary>
@@ -26,6 +27,7 @@ public class UI_Share_Dialog : UIBase
     public override void OnInit()
     {
         var color = GetComponent<Image>().color;
+        ViewColor = color;
         RecoedViewColor = new Color(color.r, color.g, color.b, 0);
     }
 
@@ -51,6 +53,8 @@ public class UI_Share_Dialog : UIBase
         }
 
         BG_Trans.localScale = Vector3.one;
+        // The close animation fades the background out, so its colour is put back on every show.
+        BG_Image.color = ViewColor;
         StarCount = 0;
         IsClickFirstOne = 0;
 
