@@ -253,6 +253,10 @@ public class UI_HouseProfit : UIBase
 
     public void OnDoubleClick()
     {
+        if (IsCollectClick)
+        {
+            return;
+        }
         MusicController.Instance.PlayMusicEff("btn", 1);
         if (GameManager.Instance.IsHaveNet() && ADMgr.Instance.IsReawardReadly())
         {
@@ -267,7 +271,8 @@ public class UI_HouseProfit : UIBase
 
     private void RewardCallBack()
     {
-
+        // A collect tap during the hide would start a second hide that pays the zeroed profit.
+        IsCollectClick = true;
         IsDouble = true;
         // Doubles only the amount shown and paid out. The stored profit is still reset to zero
         // below.

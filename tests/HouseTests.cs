@@ -202,6 +202,9 @@ public class HouseTests
         Engine.Step();
         gold = Boot.Player.PlayerGolde;
         view.OnDoubleClick();
+        Engine.Run(0.1f);
+        // Collect tapped while the view hides takes nothing from the doubled payout.
+        view.OnCollectClick();
         Engine.Run(1);
         Assert.Equal(gold + 100ul, Boot.Player.PlayerGolde);
         Boot.NoErrors();
