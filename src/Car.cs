@@ -534,8 +534,9 @@ public class Car : MonoBehaviour
     {
         // Shifts the remaining time by the change in total CD, e.g. record 10, new CD 6, remaining
         // 7 gives 3. The new CD is recorded, so a later change is shifted from it.
-        QueueTimer -= (RecordQueueTimer - GameData.GetTotalCD(HouseIndex));
-        RecordQueueTimer = GameData.GetTotalCD(HouseIndex);
+        float totalCD = GameData.GetTotalCD(HouseIndex);
+        QueueTimer -= (RecordQueueTimer - totalCD);
+        RecordQueueTimer = totalCD;
     }
 
     private int SetCarMoney()
