@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 cars earn money, J5 tap a house, J6 gold car, J7 unlock a special car.</summary>
+/// <summary>Cars earn money, tap a house, gold car, unlock a special car.</summary>
 public class CarTests
 {
     static Car WaitingCar()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 camera, J9 house upgrade, J10 earning upgrade, J15 buffs, J16 house profit.</summary>
+/// <summary>Camera, house upgrade, earning upgrade, buffs, house profit.</summary>
 public class HouseTests
 {
     static Touch Finger(int id, Vector2 pos, Vector2 delta, TouchPhase phase)

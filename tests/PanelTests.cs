@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J11 player level, J12 collection book, J13 dish research, J14 wheel, J17 offline hours, J18 super star,
-/// J19 settings, J20 rating, J23 small popups.</summary>
+/// <summary>Player level, collection book, dish research, wheel, offline hours, super star,
+/// settings, rating, small popups.</summary>
 public class PanelTests
 {
     static UI_MainView Main { get { return UI_MainView.Instance; } }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 new game, J2 save and reload, J3 offline earnings, J22 developer tools.</summary>
+/// <summary>New game, save and reload, offline earnings, developer tools.</summary>
 public class StartTests
 {
     [Fact]

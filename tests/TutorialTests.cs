@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J21 the tutorial.</summary>
+/// <summary>The tutorial.</summary>
 public class TutorialTests
 {
     [Fact]
