@@ -49,7 +49,7 @@ public class GParma : MonoBehaviour {
         MaxSpeLevel[5] = value_6_data.Level.Length - 2;
         MaxSpeLevel[6] = value_7_data.Level.Length - 2;
         MaxSpeLevel[7] = value_8_data.Level.Length - 2;
-        MaxSpeLevel[8] = value9_data.Level.Length - 2;
+        MaxSpeLevel[8] = value_9_data.Level.Length - 2;
         MaxSpeLevel[9] = value_10_data.Level.Length - 2;
     }
 

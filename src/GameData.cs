@@ -23,7 +23,7 @@ public static class GameData
         value_6_data.Level,
         value_7_data.Level,
         value_8_data.Level,
-        value9_data.Level,
+        value_9_data.Level,
         value_10_data.Level,
     };
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// Earning table of house 9: row L is earning level L, { money a car pays, cost of the upgrade to L+1 }.
 /// </summary>
-public static class value9_data
+public static class value_9_data
 {
     public static int[][] Level =
     {
