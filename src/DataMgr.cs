@@ -666,7 +666,7 @@ public class DataMgr : MonoBehaviour
             // allowance whenever that does not exceed the absence. For example, an allowance of 0
             // and an absence of 3 h gives 0 + 7200 - 10800 < 0, so the value becomes 7200.
             // The allowance is reduced by the absence and floored at 0.
-            if (TempOfflineTime <= 10 * 60 * 60)
+            if (TempOfflineTime <= GParma.MaxOfflineTime)
             {
                 int LeftOfflineTime = _PlayerData.PlayerHaveOfflineTime + 2 * 60 * 60 - TempOfflineTime;
                 _PlayerData.PlayerHaveOfflineTime -= TempOfflineTime;
@@ -683,7 +683,7 @@ public class DataMgr : MonoBehaviour
             {
                 // Absences over 10 hours are capped at 10 hours, and the stored allowance is
                 // cleared.
-                TempOfflineTime = 10 * 60 * 60;
+                TempOfflineTime = GParma.MaxOfflineTime;
                 _PlayerData.PlayerHaveOfflineTime = 0;
             }
         }
@@ -763,12 +763,12 @@ public class DataMgr : MonoBehaviour
                     // Each entry has the form "ID|level|exp|money|house", for example
                     // "5|2|30|12.5|1". Fewer than five fields throws IndexOutOfRange.
                     PlayerFoodSaveData _tempData = new PlayerFoodSaveData();
-                    string[] _temp = item.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-                    _tempData.FoodID = int.Parse(_temp[0]);
-                    _tempData.FoodLevel = int.Parse(_temp[1]);
-                    _tempData.FoodExp = int.Parse(_temp[2]);
-                    _tempData.FoodIncreaseMoney = float.Parse(_temp[3]);
-                    _tempData.OwnHouse = int.Parse(_temp[4]);
+                    string[] fields = item.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    _tempData.FoodID = int.Parse(fields[0]);
+                    _tempData.FoodLevel = int.Parse(fields[1]);
+                    _tempData.FoodExp = int.Parse(fields[2]);
+                    _tempData.FoodIncreaseMoney = float.Parse(fields[3]);
+                    _tempData.OwnHouse = int.Parse(fields[4]);
                     // PlayerFoodSaveData is a newly created object, so Contains is a reference
                     // check here unless that type overrides Equals. Duplicates by ID are not
                     // filtered out.
@@ -794,67 +794,67 @@ public class DataMgr : MonoBehaviour
 
         // These strings default to ten "0_" entries, so a missing key still fills all 10 slots
         // with 0. PopRandomLevel_Str and PopReawdLevel_Str are not parsed into arrays.
-        string[] carTimeArray = _PlayerData.CarTimeLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        string[] values = _PlayerData.CarTimeLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            HouseCarTimeLevel[i] = int.Parse(carTimeArray[i]);
+            HouseCarTimeLevel[i] = int.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.CarSpeedLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.CarSpeedLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            HouseCarSpeedLevel[i] = int.Parse(carTimeArray[i]);
+            HouseCarSpeedLevel[i] = int.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.CarRandomLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.CarRandomLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            HouseCarRandomLevel[i] = int.Parse(carTimeArray[i]);
+            HouseCarRandomLevel[i] = int.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.CarRewardLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.CarRewardLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            HouseCarRewardLevel[i] = int.Parse(carTimeArray[i]);
+            HouseCarRewardLevel[i] = int.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.OfflineLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.OfflineLevel_Str.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            HouseOfflineLevel[i] = int.Parse(carTimeArray[i]);
+            HouseOfflineLevel[i] = int.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.ExtraEarning.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.ExtraEarning.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
             // float.Parse uses the current culture, and so does the String.Format used when
             // saving. A device whose locale changes between saves can write "0,5" and then fail to
             // read it back.
-            EarningExtraArray[i] = float.Parse(carTimeArray[i]);
+            EarningExtraArray[i] = float.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.ExtraFame.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.ExtraFame.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            FameExtraArray[i] = float.Parse(carTimeArray[i]);
+            FameExtraArray[i] = float.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.ExtraCD.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.ExtraCD.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            CDExtraArray[i] = float.Parse(carTimeArray[i]);
+            CDExtraArray[i] = float.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.ExtraSpeed.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.ExtraSpeed.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            SpeedExtraArray[i] = float.Parse(carTimeArray[i]);
+            SpeedExtraArray[i] = float.Parse(values[i]);
         }
 
-        carTimeArray = _PlayerData.OfflineStar.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < carTimeArray.Length; i++)
+        values = _PlayerData.OfflineStar.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        for (int i = 0; i < values.Length; i++)
         {
-            OfflineStarArray[i] = float.Parse(carTimeArray[i]);
+            OfflineStarArray[i] = float.Parse(values[i]);
         }
     }
 
@@ -879,7 +879,7 @@ public class DataMgr : MonoBehaviour
     {
         _PlayerData.PlayerLevel = playerLevel;
         _PlayerData.PlayerExp = playerExp;
-        _PlayerData.PlayerGolde = (ulong)playerGold;
+        _PlayerData.PlayerGolde = playerGold;
         _PlayerData.LastLoginTime = lastLoginTime;
         _PlayerData.HouseLevel = houseLevel;
         _PlayerData.CarTimeLevel_Str = carTimeLevel;
@@ -1157,15 +1157,13 @@ public class DataMgr : MonoBehaviour
         {
             TextAsset textAsset = Resources.Load("MyConfig/RecordHouseAnim") as TextAsset;
             string[] houseBasePosArray = textAsset.text.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-            int length = houseBasePosArray.Length;
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < houseBasePosArray.Length; i++)
             {
                 string[] posArray = houseBasePosArray[i].Split(new char[] { ',' });
                 float posX = float.Parse(posArray[0]);
                 float posY = float.Parse(posArray[1]);
                 float posZ = float.Parse(posArray[2]);
-                Vector3 pos = new Vector3(posX, posY, posZ);
-                GameManager._HouseMgr.HouseBasePos.Add(pos);
+                GameManager._HouseMgr.HouseBasePos.Add(new Vector3(posX, posY, posZ));
             }
             Resources.UnloadAsset(textAsset);
         }
@@ -1185,23 +1183,23 @@ public class DataMgr : MonoBehaviour
     {
         TextAsset textAsset = Resources.Load("Data/LuckyRandom") as TextAsset;
         // Only the first row is used. Each addvalue keeps only the part before its first '_'.
-        LucklyRandom[] Temp = JsonMapper.ToObject<LucklyRandom[]>(textAsset.text);
-        if (Temp.Length > 0)
+        LucklyRandom[] rows = JsonMapper.ToObject<LucklyRandom[]>(textAsset.text);
+        if (rows.Length > 0)
         {
-            _LucklyRandom.gold1 = Temp[0].gold1;
-            _LucklyRandom.gold2 = Temp[0].gold2;
-            _LucklyRandom.gold3 = Temp[0].gold3;
-            _LucklyRandom.gold4 = Temp[0].gold4;
-            _LucklyRandom.addvalue1 = Temp[0].addvalue1.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
-            _LucklyRandom.addvalue2 = Temp[0].addvalue2.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
-            _LucklyRandom.addvalue3 = Temp[0].addvalue3.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
-            _LucklyRandom.addvalue4 = Temp[0].addvalue4.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
-            _LucklyRandom.AchievementOpen = Temp[0].AchievementOpen;
-            _LucklyRandom.HandOpen = Temp[0].HandOpen;
-            _LucklyRandom.UpDown = Temp[0].UpDown;
-            _LucklyRandom.ManagerOpen = Temp[0].ManagerOpen;
-            _LucklyRandom.DoubleOpen = Temp[0].DoubleOpen;
-            _LucklyRandom.FoodOpen = Temp[0].FoodOpen;
+            _LucklyRandom.gold1 = rows[0].gold1;
+            _LucklyRandom.gold2 = rows[0].gold2;
+            _LucklyRandom.gold3 = rows[0].gold3;
+            _LucklyRandom.gold4 = rows[0].gold4;
+            _LucklyRandom.addvalue1 = rows[0].addvalue1.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
+            _LucklyRandom.addvalue2 = rows[0].addvalue2.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
+            _LucklyRandom.addvalue3 = rows[0].addvalue3.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
+            _LucklyRandom.addvalue4 = rows[0].addvalue4.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[0];
+            _LucklyRandom.AchievementOpen = rows[0].AchievementOpen;
+            _LucklyRandom.HandOpen = rows[0].HandOpen;
+            _LucklyRandom.UpDown = rows[0].UpDown;
+            _LucklyRandom.ManagerOpen = rows[0].ManagerOpen;
+            _LucklyRandom.DoubleOpen = rows[0].DoubleOpen;
+            _LucklyRandom.FoodOpen = rows[0].FoodOpen;
         }
         Resources.UnloadAsset(textAsset);
         IsLuckRandomReady = true;
@@ -1493,15 +1491,15 @@ public class DataMgr : MonoBehaviour
     /// </summary>
     public int GetTotalSpecCarCount()
     {
-        int temp = 0;
+        int count = 0;
         foreach (var item in CarDic)
         {
             if (item.Value.specialcar == 1)
             {
-                temp++;
+                count++;
             }
         }
-        return temp;
+        return count;
     }
 
     /// <summary>
@@ -1559,16 +1557,16 @@ public class DataMgr : MonoBehaviour
     /// </summary>
     public bool IsPlayerHaveThisCar(int CarID)
     {
-        bool IsPlayerHavI = false;
+        bool hasCar = false;
         for (int i = 0; i < PlayerHaveCarList.Count; i++)
         {
             if (CarID == PlayerHaveCarList[i])
             {
-                IsPlayerHavI = true;
+                hasCar = true;
                 break;
             }
         }
-        return IsPlayerHavI;
+        return hasCar;
     }
 
 
@@ -1733,11 +1731,11 @@ public class DataMgr : MonoBehaviour
         {
             if (PlayerHaveFoodList[i].FoodID == FoodID)
             {
-                FoodData items = GetFoodDataByID(FoodID);
+                FoodData foodData = GetFoodDataByID(FoodID);
                 // Maxed means level 10 or higher with exp at least equal to that level's
                 // threshold, which is foodExp[level - 1]. The foodExp table must have at least as
                 // many entries as the level.
-                if (PlayerHaveFoodList[i].FoodLevel >= 10 && PlayerHaveFoodList[i].FoodExp >= items.foodExp[PlayerHaveFoodList[i].FoodLevel - 1])
+                if (PlayerHaveFoodList[i].FoodLevel >= 10 && PlayerHaveFoodList[i].FoodExp >= foodData.foodExp[PlayerHaveFoodList[i].FoodLevel - 1])
                 {
                     return true;
                 }
@@ -1796,9 +1794,9 @@ public class DataMgr : MonoBehaviour
     private float GetFoodOrgPrice(int FoodID)
     {
         // Returns 0 when the ID is unknown, so a converted food ends up with no value.
-        if (FoodDic.TryGetValue(FoodID, out temDate))
+        if (FoodDic.TryGetValue(FoodID, out foundFood))
         {
-            return temDate.price;
+            return foundFood.price;
         }
         return 0f;
     }
@@ -1806,14 +1804,14 @@ public class DataMgr : MonoBehaviour
     private int GetFoodOwnHouse(int FoodID)
     {
         // Returns -1 when the ID is unknown, which matches no house.
-        if (FoodDic.TryGetValue(FoodID, out temDate))
+        if (FoodDic.TryGetValue(FoodID, out foundFood))
         {
-            return temDate.houseOwned;
+            return foundFood.houseOwned;
         }
         return -1;
     }
 
-    private FoodData temDate;
+    private FoodData foundFood;
 
     /// <summary>
     /// 食物的图集
