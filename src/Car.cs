@@ -73,7 +73,7 @@ public class Car : MonoBehaviour
     private float scaleTime = 0.25f;
     private Vector3 orgPos;
     private Transform arrow;
-    private List<FoodData> TempList;
+    private List<FoodData> foodList;
     private int RandomNum;
     private string foodPath;
     private int RandId;
@@ -361,12 +361,12 @@ public class Car : MonoBehaviour
             if (GameManager._DataMgr._PlayerData.HouseLevel >= (HouseIndex + 1) * 10)
             {
                 // e.g. CarCash 100 with an offline value of 0.5 adds 100 to this house's profit.
-                var m = Mathf.RoundToInt(CarCash * GameData.GetToatlOffline(HouseIndex) * 2f);
-                GameManager._DataMgr.HouseProfit[HouseIndex] += m;
+                var profit = Mathf.RoundToInt(CarCash * GameData.GetToatlOffline(HouseIndex) * 2f);
+                GameManager._DataMgr.HouseProfit[HouseIndex] += profit;
                 //If Update House is this Index
                 if (HouseIndex == GameManager._HouseMgr.StayHouseIndex)
                 {
-                    UI_MainView.Instance.UpdateProfitMoney(HouseIndex, m);
+                    UI_MainView.Instance.UpdateProfitMoney(HouseIndex, profit);
                 }
             }
 
@@ -480,8 +480,7 @@ public class Car : MonoBehaviour
         image.overrideSprite = randSprite;
         image.SetNativeSize();
         canvas.DOScale(SpawnMgr.CavaseScale * Vector3.one, 0.8f);
-        float timer = 3;
-        yield return new WaitForSeconds(timer);
+        yield return new WaitForSeconds(3f);
         canvas.DOScale(Vector3.zero, 0.3f);
     }
 
@@ -579,18 +578,18 @@ public class Car : MonoBehaviour
 
     private Sprite GetRandomFoodSprite()
     {
-        TempList = GameManager._DataMgr.GetCurFoodListByHouseIndex(HouseIndex);
+        foodList = GameManager._DataMgr.GetCurFoodListByHouseIndex(HouseIndex);
         // With no food listed for this house, food ID 1 is used so there is always a sprite and a
         // price.
-        if (TempList.Count == 0)
+        if (foodList.Count == 0)
         {
             //兜底将1号数据添加过来
             RandId = 1;
         }
         else
         {
-            RandomNum = Random.Range(0, TempList.Count);
-            RandId = TempList[RandomNum].ID;
+            RandomNum = Random.Range(0, foodList.Count);
+            RandId = foodList[RandomNum].ID;
         }
         return GameManager._DataMgr.GetFoodSprite(RandId);
         

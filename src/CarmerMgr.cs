@@ -262,9 +262,9 @@ public class CarmerMgr : MonoBehaviour
         }
         if (Vector3.Distance(MainCarmerTrans.position, TargetCamerTrans.position) > 0.005f)
         {
-            // The camera eases toward TargetCamerTrans with SmoothDamp over vo (0.25 s), so a drag
+            // The camera eases toward TargetCamerTrans with SmoothDamp over SmoothTime (0.25 s), so a drag
             // moves the target and the view follows it.
-            MainCarmerTrans.position = Vector3.SmoothDamp(MainCarmerTrans.position, TargetCamerTrans.position, ref SmoothVec, vo);
+            MainCarmerTrans.position = Vector3.SmoothDamp(MainCarmerTrans.position, TargetCamerTrans.position, ref SmoothVec, SmoothTime);
             // The clamp is applied to the target, not the camera, so the camera never eases past
             // the bounds. Right is the lower x limit, because houses extend toward negative x.
             TargetCamerTrans.position = new Vector3(Mathf.Clamp(TargetCamerTrans.position.x, RightMax_PosX, LeftMin_PosX), TargetCamerTrans.position.y, Mathf.Clamp(TargetCamerTrans.position.z, TopMax_PosY, BottomMin_PosY));
@@ -343,7 +343,7 @@ public class CarmerMgr : MonoBehaviour
             oldDistance = 0;
         }
     }
-    float vo = 0.25f;
+    float SmoothTime = 0.25f;
     /// <summary>
     /// Divisor for drag speed, in pixels per second.
     /// </summary>

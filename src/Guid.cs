@@ -129,8 +129,7 @@ public class Guid : MonoBehaviour
     {
         Guid_02_Cell.gameObject.SetActive(true);
         HouseLevelText.text = string.Format("LEVEL{0}", GameManager._DataMgr._PlayerData.HouseLevel);
-        int m = GameData.GetHouseUpgradeMoney_Basic(1);
-        HouseCostText.text = GameManager.Instance.MoneyExchange(m);
+        HouseCostText.text = GameManager.Instance.MoneyExchange(GameData.GetHouseUpgradeMoney_Basic(1));
 
         Guid_02_Arrow.gameObject.SetActive(true);
         // Started by name because only name-started coroutines can be stopped with
@@ -198,13 +197,10 @@ public class Guid : MonoBehaviour
         Guid_03_Cell.gameObject.SetActive(true);
         Guid_03_Arrow.gameObject.SetActive(true);
         // Index 0 is the first house, read at its current house level.
-        int m=(int)GameData.GetHouseEarning_Property(0, (int)TaskKey.HouseLevel);
-
-        GainLevelText.text = string.Format("+{0}", GameManager.Instance.MoneyExchange(m));
+        GainLevelText.text = string.Format("+{0}", GameManager.Instance.MoneyExchange(GameData.GetHouseEarning_Property(0, (int)TaskKey.HouseLevel)));
 
 
-        m= GameData.GetHouseUpgrade1_Property(0, (int)TaskKey.HouseLevel);
-        GainCostText.text = GameManager.Instance.MoneyExchange(m);
+        GainCostText.text = GameManager.Instance.MoneyExchange(GameData.GetHouseUpgrade1_Property(0, (int)TaskKey.HouseLevel));
         StartCoroutine("Guid_03_ArrowJump");
     }
     /// <summary>

@@ -13,7 +13,7 @@ public class UI_AchMent_View : UIBase {
     //需求点飞行终点
     public Transform FoodParent, CarParent, TweerTargetPos;
     //UI克隆对象
-    private GameObject tempFoodGo;
+    private GameObject foodItemPrefab;
     private Sprite tempFoodSprite;
     public static UI_AchMent_View Instance;
     private Sprite FoodMaxLevSprite, tempCarSprite;
@@ -72,13 +72,11 @@ public class UI_AchMent_View : UIBase {
     private void UpdateTopTextAmount(int Type) {
         if (Type == 1) {
             int Total = GameManager._DataMgr.GetTotalFoodCount();
-            float amount = (float)DataMgr.PlayerHaveFoodList.Count / (float)Total;
-            ProgramImage.fillAmount = amount;
+            ProgramImage.fillAmount = (float)DataMgr.PlayerHaveFoodList.Count / Total;
             ProgramText.text = string.Format("{0}/{1}", DataMgr.PlayerHaveFoodList.Count, Total);
         } else {
             int Total = GameManager._DataMgr.GetTotalSpecCarCount();
-            float amount = (float)DataMgr.PlayerHaveCarList.Count / (float)Total;
-            ProgramImage.fillAmount = amount;
+            ProgramImage.fillAmount = (float)DataMgr.PlayerHaveCarList.Count / Total;
             ProgramText.text = string.Format("{0}/{1}", DataMgr.PlayerHaveCarList.Count, Total);
         }
     }
@@ -108,15 +106,15 @@ public class UI_AchMent_View : UIBase {
     /// 初始化菜品信息
     /// </summary>
     private void InitFoodItem() {
-        string tempUi = "Prefabs/UIItem/FoodItem";
+        string itemPrefabPath = "Prefabs/UIItem/FoodItem";
 
         // Item layout the code relies on: child 0 is the unlocked face (0 icon, 1 gem badge, 2
         // name, 3 gem to collect), and child 1 is the locked face (0 icon).
         foreach (var item in FoodDic) {
             // Resources.Load runs again on every pass through the loop, but it returns the same
             // cached prefab each time.
-            tempFoodGo = Resources.Load<GameObject>(tempUi);
-            GameObject CloneFood = GameObject.Instantiate(tempFoodGo);
+            foodItemPrefab = Resources.Load<GameObject>(itemPrefabPath);
+            GameObject CloneFood = GameObject.Instantiate(foodItemPrefab);
             CloneFood.transform.SetParent(FoodParent);
             CloneFood.transform.localPosition = Vector3.zero;
             CloneFood.transform.localScale = Vector3.one;
@@ -132,19 +130,19 @@ public class UI_AchMent_View : UIBase {
             // Only dishes whose open level is at or below the house level show the unlocked face.
             // The rest keep the locked face the prefab starts with.
             if (GameManager._DataMgr._PlayerData.HouseLevel >= item.Value.openlevel) {
-                Transform t1 = CloneFood.transform.GetChild(0);
+                Transform unlockedFace = CloneFood.transform.GetChild(0);
                 if (GameManager._DataMgr.IsFoodMaxLevel(item.Value.ID)) {
                     CloneFood.GetComponent<Image>().overrideSprite = FoodMaxLevSprite;
-                    t1.GetChild(0).GetComponent<Image>().overrideSprite = GameManager._DataMgr.GetNewFoodSprite(curFoodID.CurFoodID);
+                    unlockedFace.GetChild(0).GetComponent<Image>().overrideSprite = GameManager._DataMgr.GetNewFoodSprite(curFoodID.CurFoodID);
                 }
-                t1.gameObject.SetActive(true);
+                unlockedFace.gameObject.SetActive(true);
                 CloneFood.transform.GetChild(1).gameObject.SetActive(false);
 
                 // A dish listed in PlayerClickFoodList still has an unclaimed gem, so its gem icon
                 // is shown.
                 for (int i = 0; i < DataMgr.PlayerClickFoodList.Count; i++) {
                     if (item.Value.ID == DataMgr.PlayerClickFoodList[i]) {
-                        t1.GetChild(3).gameObject.SetActive(true);
+                        unlockedFace.GetChild(3).gameObject.SetActive(true);
                         break;
                     }
                 }
@@ -155,19 +153,17 @@ public class UI_AchMent_View : UIBase {
     /// 初始化汽车信息
     /// </summary>
     private void InitCarItem() {
-        string tempUi = "Prefabs/UIItem/CarItem";
+        string itemPrefabPath = "Prefabs/UIItem/CarItem";
         foreach (var item in CarDic) {
             // Only entries with specialcar equal to 1 appear in the collection. This matches
             // GetTotalSpecCarCount being used as the car total.
             if (item.Value.specialcar == 1) {
 
-                GameObject TempGo = Resources.Load<GameObject>(tempUi);
-                GameObject CloneItem = GameObject.Instantiate(TempGo);
+                GameObject CloneItem = GameObject.Instantiate(Resources.Load<GameObject>(itemPrefabPath));
                 CloneItem.transform.SetParent(CarParent);
                 CloneItem.transform.localPosition = Vector3.zero;
                 CloneItem.transform.localScale = Vector3.one;
-                string sPath = string.Format("Car/{0}", item.Value.ID_1);
-                tempCarSprite = Resources.Load<Sprite>(sPath);
+                tempCarSprite = Resources.Load<Sprite>(string.Format("Car/{0}", item.Value.ID_1));
                 CloneItem.transform.GetChild(0).GetChild(0).GetComponent<Image>().overrideSprite = tempCarSprite;
                 CloneItem.transform.GetChild(1).GetChild(0).GetComponent<Image>().overrideSprite = tempCarSprite;
                 UICarID curCarID = CloneItem.GetComponent<UICarID>();
@@ -206,16 +202,16 @@ public class UI_AchMent_View : UIBase {
                 if (GameManager._DataMgr.IsFoodMaxLevel(FoodItemIDList[i].CurFoodID)) {
                     FoodItemIDList[i].GetComponent<Image>().overrideSprite = FoodMaxLevSprite;
                 }
-                Transform t1 = FoodItemIDList[i].transform.GetChild(0);
-                t1.gameObject.SetActive(true);
+                Transform unlockedFace = FoodItemIDList[i].transform.GetChild(0);
+                unlockedFace.gameObject.SetActive(true);
                 FoodItemIDList[i].transform.GetChild(1).gameObject.SetActive(false);
                 // Turns the gem badge back on. A claim may have hidden it if the panel closed
                 // before the fly animation finished.
-                t1.GetChild(1).gameObject.SetActive(true);
+                unlockedFace.GetChild(1).gameObject.SetActive(true);
 
                 for (int z = 0; z < DataMgr.PlayerClickFoodList.Count; z++) {
                     if (FoodItemIDList[i].CurFoodID == DataMgr.PlayerClickFoodList[z]) {
-                        t1.GetChild(3).gameObject.SetActive(true);
+                        unlockedFace.GetChild(3).gameObject.SetActive(true);
                         break;
                     }
                 }
@@ -246,15 +242,15 @@ public class UI_AchMent_View : UIBase {
         for (int i = 0; i < CarItemList.Count; i++) {
             for (int j = 0; j < DataMgr.PlayerHaveCarList.Count; j++) {
                 if (CarItemList[i].CarID == DataMgr.PlayerHaveCarList[j]) {
-                    Transform t = CarItemList[i].transform.GetChild(0);
-                    t.gameObject.SetActive(true);
-                    t.GetChild(2).GetComponent<Text>().text = CarItemList[i].Name;
+                    Transform unlockedFace = CarItemList[i].transform.GetChild(0);
+                    unlockedFace.gameObject.SetActive(true);
+                    unlockedFace.GetChild(2).GetComponent<Text>().text = CarItemList[i].Name;
                     CarItemList[i].transform.GetChild(1).gameObject.SetActive(false);
                     // Turns the gem badge back on, as for the dishes.
-                    t.GetChild(1).gameObject.SetActive(true);
+                    unlockedFace.GetChild(1).gameObject.SetActive(true);
                     for (int q = 0; q < DataMgr.PlayerClickCarList.Count; q++) {
                         if (DataMgr.PlayerHaveCarList[j] == DataMgr.PlayerClickCarList[q]) {
-                            t.GetChild(3).gameObject.SetActive(true);
+                            unlockedFace.GetChild(3).gameObject.SetActive(true);
                             break;
                         }
                     }
@@ -403,7 +399,7 @@ public class UI_AchMent_View : UIBase {
         // a random 1 to 10. The result is shown divided by 100. Example: house level 5 and a level
         // sum of 12 give 150 + 120 + 7 = 277, shown as 2.77%. It is not capped at 100%, and it
         // changes slightly on every init.
-        int tempNum = GameManager._DataMgr._PlayerData.HouseLevel * 30 + Level * 10 + UnityEngine.Random.Range(1, 11);
-        RankText.text = System.Math.Round(tempNum * 0.01, 2) + "%";
+        int rank = GameManager._DataMgr._PlayerData.HouseLevel * 30 + Level * 10 + UnityEngine.Random.Range(1, 11);
+        RankText.text = System.Math.Round(rank * 0.01, 2) + "%";
     }
 }
