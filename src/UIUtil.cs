@@ -48,9 +48,9 @@ public class UIUtil {
         GameObject uiRoot = GameObject.FindGameObjectWithTag("UIRoot");
         if (uiRoot != null) {
             // Find_Child returns null if the helper is missing, and .gameObject then throws.
-            GameObject s = Find_Child(uiRoot, "LoadSceneHelper").gameObject;
-            if (!s.activeInHierarchy) {
-                s.SetActive(true);
+            GameObject helper = Find_Child(uiRoot, "LoadSceneHelper").gameObject;
+            if (!helper.activeInHierarchy) {
+                helper.SetActive(true);
             }
         }
     }

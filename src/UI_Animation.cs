@@ -22,11 +22,11 @@ public class UI_Animation : UIBase {
         MusicController.Instance.PlayMusicEff("gold");
         // The value is expected as "amount|kind", for example "500|AD". A missing '|' or a
         // non-integer amount throws.
-        string[] TempStr = value.Split('|');
-        money = int.Parse(TempStr[0]);
+        string[] parts = value.Split('|');
+        money = int.Parse(parts[0]);
         MoneyText.transform.localScale = Vector3.zero;
         //金币动画
-        if (!TempStr[1].Equals("AD")) {
+        if (!parts[1].Equals("AD")) {
             _UiAnimation = _UIAnimationArray[1];
             _UIAnimationArray[0].gameObject.SetActive(false);
             _UIAnimationArray[1].gameObject.SetActive(true);

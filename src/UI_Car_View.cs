@@ -33,10 +33,10 @@ public class UI_Car_View : UIBase
 
         // Only the part count matters after the id; empty segments are dropped, so "5_" is treated
         // as a plain view.
-        string[] temp = value.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
-        int carID = int.Parse(temp[0]);
+        string[] parts = value.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries);
+        int carID = int.Parse(parts[0]);
 
-        if (temp.Length == 1)
+        if (parts.Length == 1)
         {
             NewGo.SetActive(false);
             NewText.text = "CAR";
@@ -61,9 +61,9 @@ public class UI_Car_View : UIBase
 
         _sprite = Resources.Load<Sprite>("Car/" + carID);
         CarImage.overrideSprite = _sprite;
-        CarData tempData = GameManager._DataMgr.GetCarDataByID(carID);
-        NameText.text = tempData.name;
-        DecText.text = string.Format("{0}{1}", tempData.desc, tempData.addgold);
+        CarData carData = GameManager._DataMgr.GetCarDataByID(carID);
+        NameText.text = carData.name;
+        DecText.text = string.Format("{0}{1}", carData.desc, carData.addgold);
     }
 
     public void OnCloseClick()

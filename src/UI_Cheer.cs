@@ -12,8 +12,8 @@ public class UI_Cheer : UIBase
     public SkeletonGraphic _SkeletonGraphic;
     public override void OnShow(string value = null)
     {
-        int temp = UnityEngine.Random.Range(0, _SkeletonGraphic.Skeleton.Data.Skins.Items.Length);
-        _SkeletonGraphic.initialSkinName = _SkeletonGraphic.Skeleton.Data.Skins.Items[temp].Name;
+        int skinIndex = UnityEngine.Random.Range(0, _SkeletonGraphic.Skeleton.Data.Skins.Items.Length);
+        _SkeletonGraphic.initialSkinName = _SkeletonGraphic.Skeleton.Data.Skins.Items[skinIndex].Name;
         _SkeletonGraphic.AnimationState.SetAnimation(0, "good", true);
         // The hide delay uses the duration of the first animation in the skeleton data, not
         // necessarily "good".

@@ -15,7 +15,7 @@ public class UI_OffineDialog : UIBase {
     Color ViewColor;
     Transform BG_Trans;
     bool IsClick, IsDoubleClick;
-    bool IsRewardViderReady;
+    bool IsNoAdEventSent;
     public override void OnInit() {
         CollectButton.onClick.AddListener(OnCollectClick);
         DoubleCollectButton.onClick.AddListener(OnDoubleCollectClick);
@@ -26,7 +26,7 @@ public class UI_OffineDialog : UIBase {
     public override void OnShow(string value = null) {
         GameManager.Instance.IsShowOfferLine = false;
         IsClick = false;
-        IsRewardViderReady = false;
+        IsNoAdEventSent = false;
         if (BG_Trans == null) {
             BG_Trans = base.transform.GetChild(0);
         }
@@ -87,10 +87,10 @@ public class UI_OffineDialog : UIBase {
             GameManager._UiPanelManager.ShowUI(UiId.NetWarning_Dialog);
             // Only the first failed attempt per show sends the analytics event; the warning is
             // still shown every time.
-            if (IsRewardViderReady) {
+            if (IsNoAdEventSent) {
                 return;
             } else {
-                IsRewardViderReady = true;
+                IsNoAdEventSent = true;
             }
             ADMgr.Instance.SendGameEven_Offline_Collect(totalMoney * 2, false, 2);
         }
