@@ -11,7 +11,7 @@ public class AutoDestoryMoneyText : MonoBehaviour {
     private Shadow shadow;
     private Outline outline;
     private bool IsStartChange;
-    private float t;
+    private float fadeAlpha;
 
     public void HideMoney(Text moneyText,Color textColor,Shadow _shadow,Outline _outline)
     {
@@ -31,8 +31,8 @@ public class AutoDestoryMoneyText : MonoBehaviour {
         _moneyText.DOColor(textColor, 0.7f).SetEase(Ease.Linear);
       
         // One tweened alpha drives both shadow and outline, starting from the shadow's alpha.
-        t = shadow.effectColor.a;
-        DOTween.To(() => t, x => t = x, 0, 0.7f);
+        fadeAlpha = shadow.effectColor.a;
+        DOTween.To(() => fadeAlpha, x => fadeAlpha = x, 0, 0.7f);
         IsStartChange = true;
         yield return new WaitForSeconds(1);
         // Despawned 2.7 s after start, after both the move and the fade have finished.
@@ -43,8 +43,8 @@ public class AutoDestoryMoneyText : MonoBehaviour {
     {
         if (IsStartChange)
         {
-            shadow.effectColor = new Color(shadow.effectColor.r, shadow.effectColor.g, shadow.effectColor.b, t);
-            this.outline.effectColor = new Color(this.outline.effectColor.r, this.outline.effectColor.g, this.outline.effectColor.b, t);
+            shadow.effectColor = new Color(shadow.effectColor.r, shadow.effectColor.g, shadow.effectColor.b, fadeAlpha);
+            this.outline.effectColor = new Color(this.outline.effectColor.r, this.outline.effectColor.g, this.outline.effectColor.b, fadeAlpha);
         }
     }
 }
