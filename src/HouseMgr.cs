@@ -74,7 +74,7 @@ public class HouseMgr : MonoBehaviour
     //点击店铺时给卡车加速的时间
     float GiveCarSpeedTime = 0.3f;
     //点击店铺时减少卡车CD的比例
-    float GiveCarCDTime = 0.5f;
+    float GiveCarCDRate = 0.5f;
     //等级显示数据
     List<Transform> HouseBaseList = new List<Transform>();
     [HideInInspector]
@@ -112,14 +112,14 @@ public class HouseMgr : MonoBehaviour
                     }
                 }
 
-                Transform temp = HouseTrans[i].transform.GetChild(j);
-                for (int k = 0; k < temp.childCount; k++)
+                Transform child = HouseTrans[i].transform.GetChild(j);
+                for (int k = 0; k < child.childCount; k++)
                 {
-                    if (temp.GetChild(k).tag.Equals("HouseAnima"))
+                    if (child.GetChild(k).tag.Equals("HouseAnima"))
                     {
-                        if (!HouseBaseList.Contains(temp.GetChild(k)))
+                        if (!HouseBaseList.Contains(child.GetChild(k)))
                         {
-                            HouseBaseList.Add(temp.GetChild(k));
+                            HouseBaseList.Add(child.GetChild(k));
                         }
                     }
                 }
@@ -526,13 +526,13 @@ public class HouseMgr : MonoBehaviour
                 _car = SpawnMgr.AllCarList[i];
                 if (_car.IsStarCD)
                 {
-                    // Takes off half of what is left each tap (GiveCarCDTime 0.5), e.g. 8 s
+                    // Takes off half of what is left each tap (GiveCarCDRate 0.5), e.g. 8 s
                     // becomes 4 s. Repeated taps shrink it geometrically and never below zero.
-                    _car.QueueTimer -= _car.QueueTimer * GiveCarCDTime;
+                    _car.QueueTimer -= _car.QueueTimer * GiveCarCDRate;
                 }
                 else if (_car.IsWait)
                 {
-                    _car.WaitTimer -= _car.WaitTimer * GiveCarCDTime;
+                    _car.WaitTimer -= _car.WaitTimer * GiveCarCDRate;
                 }
             }
         }
@@ -673,15 +673,15 @@ public class HouseMgr : MonoBehaviour
                         RecordHouseTweerList.Add(tempV3);
                     }
 
-                    Transform temp = HouseTrans[i].transform.GetChild(j);
-                    for (int k = 0; k < temp.childCount; k++)
+                    Transform child = HouseTrans[i].transform.GetChild(j);
+                    for (int k = 0; k < child.childCount; k++)
                     {
-                        if (temp.GetChild(k).tag.Equals("HouseAnima"))
+                        if (child.GetChild(k).tag.Equals("HouseAnima"))
                         {
                             Vector3 tempV3 = new Vector3();
-                            float.TryParse(temp.GetChild(k).position.x.ToString(), out tempV3.x);
-                            float.TryParse(temp.GetChild(k).position.y.ToString(), out tempV3.y);
-                            float.TryParse(temp.GetChild(k).position.z.ToString(), out tempV3.z);
+                            float.TryParse(child.GetChild(k).position.x.ToString(), out tempV3.x);
+                            float.TryParse(child.GetChild(k).position.y.ToString(), out tempV3.y);
+                            float.TryParse(child.GetChild(k).position.z.ToString(), out tempV3.z);
 
                             RecordHouseTweerList.Add(tempV3);
                         }
@@ -726,9 +726,8 @@ public class HouseMgr : MonoBehaviour
     {
         // Writes under Application.dataPath/Resources, which only works when the Assets folder can
         // be written to.
-        string path = Application.dataPath;
-        string url = path + @"/Resources/MyConfig/RecordHouseAnim.txt";
-        File.WriteAllText(url, value, Encoding.UTF8);
+        string filePath = Application.dataPath + @"/Resources/MyConfig/RecordHouseAnim.txt";
+        File.WriteAllText(filePath, value, Encoding.UTF8);
     }
 
     /// <summary>
@@ -1171,13 +1170,12 @@ public class HouseMgr : MonoBehaviour
         }
         else
         {
-            Transform tempTrans = GameManager._CarmerMgr.MainCarmerTrans;
-            Vector3 tempV3 = GameManager._CarmerMgr.MainCameraOrgPos + new Vector3(CurHouseIndex * -11.74f, 0, 0);
+            Vector3 cameraPos = GameManager._CarmerMgr.MainCameraOrgPos + new Vector3(CurHouseIndex * -11.74f, 0, 0);
 
             // Without animation the target and the main camera are both placed, so neither has to
             // catch up.
-            GameManager._CarmerMgr.TargetCamerTrans.position = tempV3;
-            tempTrans.position = tempV3;
+            GameManager._CarmerMgr.TargetCamerTrans.position = cameraPos;
+            GameManager._CarmerMgr.MainCarmerTrans.position = cameraPos;
         }
         // The render camera always jumps, even when the main camera is tweened.
         GameManager._CarmerMgr.RenderCamer.transform.position = GameManager._CarmerMgr.RenderCameraOrgPos + new Vector3(CurHouseIndex * -11.74f, 0, 0);

@@ -9,11 +9,11 @@ public class SpawnMgr : MonoBehaviour
     [HideInInspector]
     public static float CavaseScale = 0.0003f;
     /// <summary>
-    /// 所有車輛ArryList
+    /// 所有車輛List
     /// </summary>
     public static List<Car> AllCarList = new List<Car>();
     /// <summary>
-    /// 特賞金車ArryList
+    /// 特賞金車List
     /// </summary>
     public static List<Car> GoldCarList = new List<Car>();
 
