@@ -154,7 +154,7 @@ public class UI_FoodLevel_View : UIBase
     void UpdateExp()
     {
         ProgramText.text = string.Format("{0}/{1}", _playerFoodSaveData.FoodExp, curLevelMaxExp);
-        target = (float)_playerFoodSaveData.FoodExp / (float)curLevelMaxExp;
+        target = (float)_playerFoodSaveData.FoodExp / curLevelMaxExp;
     }
 
     void UpdateLevel()
@@ -171,8 +171,7 @@ public class UI_FoodLevel_View : UIBase
     float GetIncreMoney()
     {
         // Earnings grow 10% of base price per level; e.g. price 50 at level 3 gives 50 + 15 = 65.
-        float temp_IncreMoney = foodData.price * 0.1f * _playerFoodSaveData.FoodLevel;
-        _playerFoodSaveData.FoodIncreaseMoney = foodData.price + temp_IncreMoney;
+        _playerFoodSaveData.FoodIncreaseMoney = foodData.price + foodData.price * 0.1f * _playerFoodSaveData.FoodLevel;
 
         return _playerFoodSaveData.FoodIncreaseMoney;
     }
@@ -291,11 +290,11 @@ public class UI_FoodLevel_View : UIBase
         UpdateExp();
     }
 
-    IEnumerator TextDoTween(int money, bool IsBoom)
+    IEnumerator TextDoTween(int exp, bool IsBoom)
     {
         // Each gain spawns its own floating text that drifts down and fades over 2.5 s, then
         // destroys itself.
-        Transform clonetext = Instantiate(AddExpText.transform, ExpTextParent) as Transform;
+        Transform clonetext = Instantiate(AddExpText.transform, ExpTextParent);
         clonetext.position = AddExpText.position;
         clonetext.localRotation = Quaternion.identity;
         clonetext.localScale = Vector3.one;
@@ -307,7 +306,7 @@ public class UI_FoodLevel_View : UIBase
             _text.color = YellowColor;
 
         clonetext.gameObject.SetActive(true);
-        _text.text = string.Format("+{0}", money);
+        _text.text = string.Format("+{0}", exp);
         clonetext.DOLocalMoveY(-50f, 2.5f).SetEase(Ease.Linear);
         clonetext.GetComponent<Text>().DOColor(new Color(_text.color.r, _text.color.g, _text.color.b, 0), 2.5f).SetEase(Ease.Linear).OnComplete(() => //文本淡出
         {

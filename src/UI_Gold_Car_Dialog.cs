@@ -64,7 +64,7 @@ public class UI_Gold_Car_Dialog : UIBase
         // gold-car coroutine, and re-enables the first house's collider.
         if (Guid.Instane && Guid.Instane.IsGuid_GoldCar_Click == false)
         {
-            GameManager._DataMgr._PlayerData.GuidState = 6;
+            GameManager._DataMgr._PlayerData.GuidState = (int)GuidFirstState.FirstGuid_Trun3D;
             GameManager._DataMgr.SavePlayerData();
             Guid.Instane.IsGuid_GoldCar_Click = true;
             Guid.Instane.StopCoroutine("ShowGoldCar");

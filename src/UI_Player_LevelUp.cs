@@ -14,10 +14,8 @@ public class UI_Player_LevelUp : UIBase
 
     public override void OnShow(string value = null)
     {
-        // This local shadows the field; money stays unset until PlayerLevelUp_Collect or
-        // PlayerLevelUp_Double runs.
-        int money = GameManager._DataMgr.GetPlayerExpData().level_gold;
-        CollectText.text = string.Format("${0}", GameManager.Instance.MoneyExchange(money));
+        // The money field stays unset until PlayerLevelUp_Collect or PlayerLevelUp_Double runs.
+        CollectText.text = string.Format("${0}", GameManager.Instance.MoneyExchange(GameManager._DataMgr.GetPlayerExpData().level_gold));
 
         if (Guid.Instane == null || Guid.Instane.IsGuid_Finish_PlayerLevelUp == true)
         {

@@ -23,7 +23,7 @@ public class UI_Share_Dialog : UIBase
     /// <summary>
     /// Counts consecutive taps on the first star; two in a row clear the rating.
     /// </summary>
-    int IsClickFirstOne;
+    int FirstStarClickCount;
     public override void OnInit()
     {
         var color = GetComponent<Image>().color;
@@ -56,7 +56,7 @@ public class UI_Share_Dialog : UIBase
         // The close animation fades the background out, so its colour is put back on every show.
         BG_Image.color = ViewColor;
         StarCount = 0;
-        IsClickFirstOne = 0;
+        FirstStarClickCount = 0;
 
         // Assumes StarArray holds at least five entries.
         for (int i = 0; i < 5; i++)
@@ -69,22 +69,22 @@ public class UI_Share_Dialog : UIBase
     {
         if (childIndex == 0)
         {
-            IsClickFirstOne += 1;
+            FirstStarClickCount += 1;
             // Overwritten just below unless this is the second consecutive tap.
             StarCount = 1;
         }
         else
         {
-            IsClickFirstOne = 0;
+            FirstStarClickCount = 0;
         }
 
-        if (IsClickFirstOne == 2)
+        if (FirstStarClickCount == 2)
         {
             for (int i = 0; i < 5; i++)
             {
                 StarArray[i].SetActive(false);
             }
-            IsClickFirstOne = 0;
+            FirstStarClickCount = 0;
             StarCount = 0;
         }
         else
